@@ -1,0 +1,27 @@
+using System.Collections;
+namespace TribeMaster.Conf
+{
+	/// <summary>
+	/// Help roll with a rate, limits, repute and relation.
+	/// </summary>
+	public class SocialHelp
+	{
+		public SocialHelp(Hashtable table)
+		{
+			this.id = int.Parse(table["id"].ToString());
+			this.rate = int.Parse(table["rate"].ToString());
+			this.down_limit = int.Parse(table["down_limit"].ToString());
+			this.up_limit = int.Parse(table["up_limit"].ToString());
+			this.other_limit = int.Parse(table["other_limit"].ToString());
+			this.repute = int.Parse(table["repute"].ToString());
+			this.relation = int.Parse(table["relation"].ToString());
+		}
+		public int id;
+		public int rate;
+		public int down_limit;
+		public int up_limit;
+		public int other_limit;
+		public int repute;
+		public int relation;
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+using TribeMaster.Conf;
+using TribeMaster.Data;
+
+namespace TribeMaster.Event
+{
+    public class ChiefInheritHandler:CommonHandler{
+        private InheritControl _inherit_conotrol;
+        public ChiefInheritHandler(TribeInfo tribe, PopupControl control, IEventManager manager, InheritControl inherit_conotrol) : 
+        base(tribe, control, manager){
+            _inherit_conotrol = inherit_conotrol;
+            _popup_info = ConfManager.Instance.PopupInfos["ChiefInherit"];
+        }
+        protected override void OnHandle(EventInfo info){
+            base.OnHandle(info);
+            _popup_control.AddButton(_popup_info.first, ()=>{_inherit_conotrol.Show(OnChoseClick);})
+            .FinishShow();
+        }
+        protected void OnChoseClick(){
+            // The chief is read after the inherit control closes, so the record names the
+            // successor just chosen; with no chief it is skipped.
+            FigureData data = _tribe_info.FigureInfo.GetChief();
+            if(data == null){
+                OnClick();
+                return;
+            }
+            _tribe_info.AppendRecord(string.Format(_popup_info.record, _tribe_info.Name.Value, data.Name),true);
+            OnClick();
+        }
+    }
+}
