@@ -221,7 +221,7 @@ public class ActionControl : MonoBehaviour
 		// The share reward is paid only once; after that sharing runs with no reward prompt.
 		if(info.Share.Value)
 		{
-			GameControl.Instance.StartShare();
+			GameControl.Instance.StartShare(null);
 		}
 		else
 		{

@@ -4,12 +4,13 @@ using UnityEngine;
 // 広告種別
 public enum AdvertType{
 	/// <summary>
-	/// Values passed back through AdCallback. None means closed without reward, Insert means an
-	/// interstitial closed, and Reward means a rewarded video earned its reward.
+	/// Values passed back through AdCallback, keys of advert_kind. None means closed without reward,
+	/// FAIL that no ad could be shown, Insert an interstitial closed, Reward a rewarded video earned its reward.
 	/// </summary>
 	None	= 0,
-	Insert	= 1,
-	Reward	= 2,
+	FAIL	= 1,
+	Insert	= 3,
+	Reward	= 4,
 }
 
 ///////////////////////////////////////////////////////////////////////////

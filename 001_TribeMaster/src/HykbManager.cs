@@ -43,7 +43,7 @@ public class HykbManager : IChnlManager
         // 请求地址
         string url = "https://huodong3.3839.com/qudao/kuaibao/api.php?gid=" + _app_id;
 
-        NetworkTool.AsyncGet<string>(_chnl_handler.Behaviour, url, delegate(bool flag, string data)
+        NetworkTool.AsyncGet(_chnl_handler.Behaviour, url, delegate(bool flag, string data)
         {
             CoprCheckBack(flag, data, copr_event);
         });
@@ -84,7 +84,7 @@ public class HykbManager : IChnlManager
         form.AddField("device", DeviceTool.UniqueCode());
         form.AddField("token", SecretTool.Md5Encrypt(sb.ToString()));
 
-        NetworkTool.AsyncPost<string>(_chnl_handler.Behaviour, url, form, delegate (bool flag, string data)
+        NetworkTool.AsyncPost(_chnl_handler.Behaviour, url, form, delegate (bool flag, string data)
         {
             CodeCheckBack(flag, data, code_event);
         });

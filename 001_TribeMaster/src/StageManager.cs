@@ -585,7 +585,7 @@ public class StageManager : MonoBehaviour
         // update the bornmgr
         GameControl.Instance.BornManager.AddFinish();
         // update the achiev
-        GameControl.Instance.AchievManager.SetStat((int)AchievKind.Long, _tribe_info.TotalCount);
+        GameControl.Instance.AchievManager.SetStat(Stat.Long, _tribe_info.TotalCount);
         // into ending
         GameControl.Instance.ChangeView(GameView.Ending, repass);
     }

@@ -179,10 +179,10 @@ namespace TribeMaster.Event {
             // Only goods types 1 and 2 count toward achievements; other types add no stat.
             switch (random_goods.type) {
                 case 1:
-                    GameControl.Instance.AchievManager.AddStat(EAchievStatType.EquipTool, 1);
+                    GameControl.Instance.AchievManager.AddStat(Stat.EquipTool, 1);
                     break;
                 case 2:
-                    GameControl.Instance.AchievManager.AddStat(EAchievStatType.WeaponTool, 1);
+                    GameControl.Instance.AchievManager.AddStat(Stat.WeaponTool, 1);
                     break;
             }
         }

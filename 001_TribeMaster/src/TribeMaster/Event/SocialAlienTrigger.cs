@@ -18,7 +18,7 @@ namespace TribeMaster.Event
             OrdealItem item = _tribe_info.OrdealInfo.GetStartOrdeal();
             // Unlike the plague and beast triggers, this checks the ordeal's ending type, not its
             // death type.
-            if (item == null || item.ending_type != (int)EndingType.ENDING_ALIEN)
+            if (item == null || item.ending_type != (int)EndingType.Alien)
             {
                 return;
             }
