@@ -92,7 +92,7 @@ public class ChnlHandler : MonoBehaviour,
      * 加载完成回调
      */
 
-    private void OnInfoLoad()
+    public void OnInfoLoad()
     {
         if (_manager != null)
         {
