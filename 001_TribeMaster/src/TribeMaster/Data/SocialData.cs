@@ -65,7 +65,7 @@ namespace TribeMaster.Data
         public int Repute
         {
             get { return _repute.Value; }
-            set { _repute.Change(value); }
+            set { _repute.Update(value); }
         }
 
         public int Relation
@@ -148,7 +148,7 @@ namespace TribeMaster.Data
             _id = !table.ContainsKey("id") ? _id : int.Parse(table["id"].ToString());
             _name = !table.ContainsKey("name") ? _name : table["name"].ToString();
             _count = !table.ContainsKey("count") ? _count : int.Parse(table["count"].ToString());
-            // Loading assigns Value directly, while the Repute setter goes through Change.
+            // Loading assigns Value directly, while the Repute setter goes through Update.
             _repute.Value = !table.ContainsKey("repute") ? _repute.Value : int.Parse(table["repute"].ToString());
             _relation.Value = !table.ContainsKey("relation") ? _relation.Value : float.Parse(table["relation"].ToString());
             _status = !table.ContainsKey("status") ? _status : int.Parse(table["status"].ToString());

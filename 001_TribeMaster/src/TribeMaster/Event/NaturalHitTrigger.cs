@@ -40,39 +40,8 @@ namespace TribeMaster.Event
 
         public int RandomBehit()
         {
-            int total = 0;
-
-            ConfManager conf = ConfManager.Instance;
-
-            List<BehitItem> list = new List<BehitItem>();
-            foreach (BehitItem item in conf.BehitItems.Values)
-            {
-                // Excluding recorded or zero-weight hits means each hit happens at most once. When
-                // none remain, this returns -1.
-                if (item.self_weight > 0 && !_tribe_info.RecordInfo.ExistBehit(item.id))
-                {
-                    list.Add(item);
-                    total += item.self_weight;
-                }
-            }
-            if (total == 0)
-            {
-                return -1;
-            }
-
-            // Weights 5 and 15 give a total of 20. A roll of 7 leaves 2 after the first and picks
-            // the second.
-            int weight = conf.Random(0, total);
-            foreach (BehitItem item in list)
-            {
-                if (weight < item.self_weight)
-                {
-                    return item.id;
-                }
-                weight -= item.self_weight;
-            }
-
-            return -1;
+            BehitItem item = EventRandom.RandomBehit(_tribe_info, true);
+            return item == null ? -1 : item.id;
         }
 
         private int RandomLoss()
@@ -91,27 +60,7 @@ namespace TribeMaster.Event
 
         protected BehitLoss RandomLoss(int count)
         {
-            ConfManager conf = ConfManager.Instance;
-
-            int level = conf.GetTribeLevel(count).level;
-
-            if (!conf.BehitLosss.ContainsKey(level))
-            {
-                return null;
-            }
-
-            // If a level's weights sum below 100, high rolls return null and the loss is 0.
-            int weight = conf.Random(0, 100);
-            foreach (BehitLoss loss in conf.BehitLosss[level])
-            {
-                if (weight < loss.self_weight)
-                {
-                    return loss;
-                }
-                weight -= loss.self_weight;
-            }
-
-            return null;
+            return EventRandom.RandomLoss(count, true);
         }
     }
 }

@@ -50,22 +50,7 @@ namespace TribeMaster.Event
 
         protected SocialHelp RandomHelp(int id, int value)
         {
-            ConfManager conf = ConfManager.Instance;
-            if (!conf.SocialHelps.ContainsKey(id))
-                return null;
-            foreach (SocialHelp help in conf.SocialHelps[id])
-            {
-                // Only the first band containing value is tried. A failed rate roll returns null
-                // without checking later bands.
-                if (value >= help.down_limit && value <= help.up_limit)
-                {
-                    if (conf.Random(0, 100) < help.rate)
-                        return help;
-
-                    break;
-                }
-            }
-            return null;
+            return EventRandom.RandomHelp(id, value);
         }
 
         /// <summary>
@@ -74,32 +59,7 @@ namespace TribeMaster.Event
         /// </summary>
         protected GoodsItem RandomGoods(bool contain)
         {
-            ConfManager conf = ConfManager.Instance;
-            Dictionary<int, GoodsItem> conf_items = conf.GoodsItem1s;
-            if (contain)
-            {
-                List<int> list = new List<int>();
-                foreach (int id in _tribe_info.GoodsInfo.GoodsSet)
-                {
-                    if (conf_items.ContainsKey(id) && conf_items[id].social > 0)
-                        list.Add(id);
-                }
-                if (list.Count > 0)
-                    return conf_items[list[conf.Random(0, list.Count)]];
-                return null;
-            }
-            
-            List<int> all_items = new List<int>();
-            GoodsInfo goods_info = _tribe_info.GoodsInfo;
-            foreach (GoodsItem item in conf.GoodsItem1s.Values)
-            {
-                if (item.social > 0 && !goods_info.IsExist(item.id))
-                    all_items.Add(item.id);
-            }
-
-            if (all_items.Count > 0)
-                return conf_items[all_items[conf.Random(0, all_items.Count)]];
-            return null;
+            return EventRandom.RandomGoods(_tribe_info, 0, contain);
         }
 
         /// <summary>
@@ -107,32 +67,7 @@ namespace TribeMaster.Event
         /// </summary>
         protected FieldTech RandomTech(bool contain)
         {
-            ConfManager conf = ConfManager.Instance;
-            Dictionary<int, FieldTech> conf_items = conf.FieldTech1s;
-            if (contain)
-            {
-                List<int> list = new List<int>();
-                foreach (int id in _tribe_info.TechInfo.TechDict.Keys)
-                {
-                    if (conf_items.ContainsKey(id) && conf_items[id].social > 0)
-                        list.Add(id);
-                }
-                if (list.Count > 0)
-                    return conf_items[list[conf.Random(0, list.Count)]];
-                return null;
-            }
-            
-            List<int> all_items = new List<int>();
-            TechInfo tech_info = _tribe_info.TechInfo;
-            foreach (FieldTech item in conf.FieldTech1s.Values)
-            {
-                if (item.social > 0 && !tech_info.IsExist(item.id))
-                    all_items.Add(item.id);
-            }
-
-            if (all_items.Count > 0)
-                return conf_items[all_items[conf.Random(0, all_items.Count)]];
-            return null;
+            return EventRandom.RandomTech(_tribe_info, contain);
         }
 
         protected FigureData RandomFigure(bool contain)
