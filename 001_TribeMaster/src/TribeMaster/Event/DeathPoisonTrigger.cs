@@ -6,12 +6,20 @@ namespace TribeMaster.Event
 {
     public class DeathPoisonTrigger : SpecialEventTrigger
     {
+        private string _key;
+
         public DeathPoisonTrigger(TribeInfo tribe, IEventManager manager)
-            : base(tribe, manager) { }
+            : this(tribe, manager, "DeathPoison") { }
+
+        protected DeathPoisonTrigger(TribeInfo tribe, IEventManager manager, string key)
+            : base(tribe, manager)
+        {
+            _key = key;
+        }
 
         protected override void OnWork()
         {
-            string key = "DeathPoison";
+            string key = _key;
             EventCalc calc = CalcEvent(key, _tribe_info.Fortune.Value);
             if (calc == null)
             {
