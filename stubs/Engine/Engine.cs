@@ -50,11 +50,14 @@ namespace StandIn
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
             double last = 0;
-            while (!quit && keepRunning())
+            while (!quit)
             {
                 double now = clock.Elapsed.TotalSeconds;
                 RunFrame((float)(now - last));
                 last = now;
+                // Asked after each frame, so the first frame's Awake/Start have run before any input.
+                if (quit || !keepRunning())
+                    break;
                 double wait = last + FrameTime - clock.Elapsed.TotalSeconds;
                 if (wait > 0)
                     Thread.Sleep(TimeSpan.FromSeconds(wait));

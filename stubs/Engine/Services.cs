@@ -70,6 +70,8 @@ namespace UnityEngine
                     else
                         go.AddComponent(type);
                 }
+            if (desc.TryGetProperty("text", out JsonElement label))
+                go.GetComponent<UnityEngine.UI.Text>().text = label.GetString();
             if (desc.TryGetProperty("children", out JsonElement children))
                 foreach (JsonElement child in children.EnumerateArray())
                     Build(child.GetProperty("name").GetString(), child, go.transform);
