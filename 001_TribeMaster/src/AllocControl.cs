@@ -177,6 +177,7 @@ public class AllocControl : GuideControl
 	protected override void OnShow() 
 	{
 		this.CloseButton.gameObject.SetActive(true);
+		this.PromptText.gameObject.SetActive(false);
 		base.OnShow();
 
 		var ai = 0;
@@ -296,6 +297,7 @@ public class AllocControl : GuideControl
             }
             else 
 			{
+				input.text = temp.ToString();
 				this._alloc_temp[conf.id] = temp;
 				this.ShowSurplus(surp - temp);
                 slider.value = temp;

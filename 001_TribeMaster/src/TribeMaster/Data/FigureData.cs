@@ -630,8 +630,7 @@ namespace TribeMaster.Data {
             int current_year = _tribe_info.TimeManager.CurrentYear;
 
             // Yearly catch-up for allocations not opened when figures were added, such as children
-            // reaching study age. OnAllocOpen fires for every qualifying figure in a field, not
-            // just the first.
+            // reaching study age. OnAllocOpen fires once, for the first qualifying figure.
             foreach (AllocData pData in _tribe_info.AllocInfo.AllocDict.Values)
             {
                 if(0 == pData.Open)
@@ -642,6 +641,7 @@ namespace TribeMaster.Data {
                         {
                             pData.Open = 1;
                             DoNotifyEvent(OnAllocOpen, oData.ID);
+                            break;
                         }
                     }
                 }
