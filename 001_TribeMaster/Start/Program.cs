@@ -34,7 +34,7 @@ public static class Program
             typeof(VersionControl), typeof(RecomControl), typeof(ResetControl), typeof(DirectControl),
             typeof(FigureControl), typeof(AssistControl), typeof(NoticeControl), typeof(VerifyControl));
         GameObject ending = Add(canvas, "EndingPanel", typeof(EndingManager));
-        Forms(ending, typeof(OnfileControl), typeof(RankControl));
+        Forms(ending, typeof(OnfileControl), typeof(RankControl), typeof(AssistControl));
         Forms(Add(canvas, "HykbPanel", typeof(HykbControl)), typeof(NoticeControl));
         foreach (GameObject panel in new[] { start, create, stage, ending })
             panel.SetActive(false);
@@ -44,6 +44,8 @@ public static class Program
         Row(Add(show.transform.Find("PolicyPanel").gameObject, "ListControl", typeof(ListControl)), "DirectRow", "Text2", "Button");
         GameObject marry = Add(show.transform.Find("MarryPanel").gameObject, "ListPanel");
         GameObject child = Add(show.transform.Find("ChildPanel").gameObject, "ListPanel");
+        // The child panel's field list lies in its ListForm, so hiding the form hides the list.
+        Add(Add(show.transform.Find("ChildPanel").gameObject, "ListForm"), "ListControl", typeof(ListControl));
         GameObject alloc = Add(show.transform.Find("AllocPanel").gameObject, "ListPanel");
         for (int i = 1; i <= 6; i++)
         {

@@ -402,7 +402,7 @@ public class StageManager : MonoBehaviour
         ConfManager cm = ConfManager.Instance;
         OrdealItem ordeal_item = cm.OrdealItem2s[info];
         // An ordeal with no start text raises no notice at all.
-        if (ordeal_item.start_desc != null)
+        if (ordeal_item.start_desc != string.Empty)
         {
             NoticeControl.Show(null);
             NoticeControl.SetTitle(ordeal_item.name);
