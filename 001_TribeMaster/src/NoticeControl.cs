@@ -76,7 +76,7 @@ public class NoticeControl : FormControl
     public NoticeControl SetClose(UnityAction call, int time = 5)
     {
         CloseText.gameObject.SetActive(true);
-        DownTimer.StartTimer(time, TimerUpdate, call);
+        DownTimer.StartTimer(time, TimerUpdate, () => { Hide(); call(); });
         return this;
     }
 }

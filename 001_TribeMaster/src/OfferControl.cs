@@ -73,9 +73,9 @@ public class OfferControl : FormControl
         ConfManager conf = ConfManager.Instance;
         TribeInfo info = StageManager.Instance.TribeInfo;
 
-        // The effects last for the days left in the current year. For example, a 360-day year on
-        // day 100 gives 260.
-        int days = info.TimeManager.GetDayByYear() - info.TimeManager.CurrentDay;
+        // The effects last for the days left in the current year. For example, February 1 of a
+        // 365-day year gives 333.
+        int days = info.TimeManager.GetSurplusDay();
         foreach (int key in _choose_set)
         {
             var item = conf.OfferItem1s[key];

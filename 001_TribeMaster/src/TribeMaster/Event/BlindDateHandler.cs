@@ -26,7 +26,7 @@ namespace TribeMaster.Event
             // for matchmaking.
             MemberData data = _tribe_info.MemberInfo.GetMember(_tribe_info.TimeManager.CurrentYear - age);
             if(data == null || data.TotalCount == 0){
-                _popup_control.SetContent(string.Format(_popup_info.content, _instance.ShowInfos["BlindNoPart"]))
+                _popup_control.SetContent(string.Format(_popup_info.content, string.Format(_instance.ShowInfos["BlindNoPart"], 0, 0)))
                 .AddButton(_popup_info.first, OnClick)
                 .SetClose(OnClick,5)
                 .FinishShow();

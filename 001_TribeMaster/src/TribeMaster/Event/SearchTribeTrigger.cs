@@ -26,10 +26,10 @@ namespace TribeMaster.Event
             
             SocialInfo social_info = _tribe_info.SocialInfo;
             float capacity = _tribe_info.Search.Value;
-            // Capacity still unspent. Each find costs goods_search, which is added to UseSearch on
+            // Capacity still unspent. Each find costs tribe_search, which is added to UseSearch on
             // success.
             float lest_search = capacity - social_info.UseSearch;
-            int goods_search = conf_fortune.goods_search;
+            int goods_search = conf_fortune.tribe_search;
 
             if (lest_search < goods_search)
                 return;

@@ -54,16 +54,16 @@ namespace TribeMaster.Event
 
         private int RandomAssetType()
         {
-            // The same cumulative draw as the exsort trigger, using exsort_weight. Weights summing
+            // The same cumulative draw as the exsort trigger, using give_weight. Weights summing
             // to less than 100 let some rolls return -1 and produce no event.
             int value = TribeMaster.Conf.ConfManager.Instance.Random(0, 100);
             foreach (TribeMaster.Conf.SocialAsset asset in TribeMaster.Conf.ConfManager.Instance.SocialAssets.Values)
             {
-                if (value < asset.exsort_weight)
+                if (value < asset.give_weight)
                 {
                     return asset.type;
                 }
-                value -= asset.exsort_weight;
+                value -= asset.give_weight;
             }
             return -1;
         }

@@ -56,17 +56,17 @@ namespace TribeMaster.Event
 
         private int RandomAssetType()
         {
-            // A roll in 0..99 is checked against cumulative exsort_weight in SocialAssets order.
+            // A roll in 0..99 is checked against cumulative swap_weight in SocialAssets order.
             // For example, weights 30 and 70 with a roll of 45 pick the second type. An unknown
             // type makes both pickers return -1.
             int value = TribeMaster.Conf.ConfManager.Instance.Random(0, 100);
             foreach (TribeMaster.Conf.SocialAsset asset in TribeMaster.Conf.ConfManager.Instance.SocialAssets.Values)
             {
-                if (value < asset.exsort_weight)
+                if (value < asset.swap_weight)
                 {
                     return asset.type;
                 }
-                value -= asset.exsort_weight;
+                value -= asset.swap_weight;
             }
             return -1;
         }
