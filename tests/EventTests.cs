@@ -40,13 +40,15 @@ public class EventTests
         ConfManager.Instance.TriggerFixeds.Remove(row);
     }
 
-    // The events raised, taken from the manager's queue before any handler runs.
+    // The events of that key raised, taken from the manager's queue before any handler runs (a
+    // trigger the year's random draw put on this day may queue its own).
     static List<EventInfo> Raise(StageManager stage, string key)
     {
         Due(stage, key);
         var list = new List<EventInfo>();
         for (EventInfo info; (info = stage.EventManager.RemoveEvent()) != null; )
-            list.Add(info);
+            if (info._name == key)
+                list.Add(info);
         return list;
     }
 
