@@ -18,18 +18,7 @@ public class EndingTests
 
     static StageManager Begin(bool culture)
     {
-        Engine.Reset();
-        Environment.SetEnvironmentVariable("TRIBE_DATA", Directory.CreateTempSubdirectory("tribe-ending").FullName);
-        UnityEngine.Random.InitState(6);
-        Program.BuildScene();
-        Engine.Step(2);
-        (culture ? (Action)StartManager.Instance.OnCultrueClick : StartManager.Instance.OnStotyClick)();
-        StartManager.Instance.VerifyControl.ConfirmButton.onClick.Invoke();
-        CreateManager.Instance.OnSkipClick();
-        CreateManager.Instance.NameInput.text = "Elk";
-        CreateManager.Instance.OnJoinClick();
-        Engine.Step();
-        return StageManager.Instance;
+        return Play.NewTribe(6, culture);
     }
 
     // The saved game resumed in a later year holding the given ordeal (-1: none yet).

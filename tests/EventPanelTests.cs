@@ -17,32 +17,19 @@ public class EventPanelTests
 {
     static StageManager NewTribe()
     {
-        Engine.Reset();
-        Environment.SetEnvironmentVariable("TRIBE_DATA", Directory.CreateTempSubdirectory("tribe-panel").FullName);
-        UnityEngine.Random.InitState(7);
-        Program.BuildScene();
-        Engine.Step(2);
-        StartManager.Instance.OnStotyClick();
-        StartManager.Instance.VerifyControl.ConfirmButton.onClick.Invoke();
-        CreateManager.Instance.OnSkipClick();
-        CreateManager.Instance.NameInput.text = "Elk";
-        CreateManager.Instance.OnJoinClick();
-        Engine.Step();
+        StageManager stage = Play.NewTribe(7);
         // Each new scene reads the grouped offer table again; the offer list is kept to one row per offer.
         List<OfferItem> offers = ConfManager.Instance.OfferItem2s;
         List<OfferItem> distinct = offers.GroupBy(o => o.id).Select(g => g.First()).ToList();
         offers.Clear();
         offers.AddRange(distinct);
-        return StageManager.Instance;
+        return stage;
     }
 
     // A fixed row makes key due today; the producer works the day. The events raised are returned.
     static List<EventInfo> Due(StageManager stage, string key)
     {
-        var row = new TriggerFixed(new Hashtable { { "key", key }, { "mode", 0 }, { "year", 0 }, { "month", -1 }, { "day", -1 } });
-        ConfManager.Instance.TriggerFixeds.Add(row);
-        stage.EventProducer.Work();
-        ConfManager.Instance.TriggerFixeds.Remove(row);
+        Play.Due(stage, key);
         var list = new List<EventInfo>();
         for (EventInfo info; (info = stage.EventManager.RemoveEvent()) != null; )
             list.Add(info);

@@ -14,37 +14,13 @@ using Xunit;
 // event to its handler's popup.
 public class EventTests
 {
-    static StageManager NewTribe()
-    {
-        Engine.Reset();
-        Environment.SetEnvironmentVariable("TRIBE_DATA", Directory.CreateTempSubdirectory("tribe-event").FullName);
-        UnityEngine.Random.InitState(5);
-        Program.BuildScene();
-        Engine.Step(2);
-        StartManager.Instance.OnStotyClick();
-        StartManager.Instance.VerifyControl.ConfirmButton.onClick.Invoke();
-        CreateManager.Instance.OnSkipClick();
-        CreateManager.Instance.NameInput.text = "Elk";
-        CreateManager.Instance.OnJoinClick();
-        Engine.Step();
-        return StageManager.Instance;
-    }
-
-    // The game stands on its first day, when no other trigger is due; a fixed row makes key due,
-    // and the producer works the day as StageManager's day change does.
-    static void Due(StageManager stage, string key)
-    {
-        var row = new TriggerFixed(new Hashtable { { "key", key }, { "mode", 0 }, { "year", 0 }, { "month", -1 }, { "day", -1 } });
-        ConfManager.Instance.TriggerFixeds.Add(row);
-        stage.EventProducer.Work();
-        ConfManager.Instance.TriggerFixeds.Remove(row);
-    }
+    static StageManager NewTribe() => Play.NewTribe(5);
 
     // The events of that key raised, taken from the manager's queue before any handler runs (a
     // trigger the year's random draw put on this day may queue its own).
     static List<EventInfo> Raise(StageManager stage, string key)
     {
-        Due(stage, key);
+        Play.Due(stage, key);
         var list = new List<EventInfo>();
         for (EventInfo info; (info = stage.EventManager.RemoveEvent()) != null; )
             if (info._name == key)
@@ -55,7 +31,7 @@ public class EventTests
     // The manager hands the event to its handler; the popup's content is returned.
     static string Fire(StageManager stage, string key)
     {
-        Due(stage, key);
+        Play.Due(stage, key);
         stage.EventManager.Work();
         Engine.Step(3);
         return stage.PopupControl.gameObject.activeSelf ? stage.PopupControl.ContentText.text : null;

@@ -13,29 +13,12 @@ using Xunit;
 // The stage's screens: policies and direction, work allocation and its forced forms, the lists and the help.
 public class StageScreenTests
 {
-    static StageManager NewTribe()
-    {
-        Engine.Reset();
-        Environment.SetEnvironmentVariable("TRIBE_DATA", Directory.CreateTempSubdirectory("tribe-screen").FullName);
-        UnityEngine.Random.InitState(6);
-        Program.BuildScene();
-        Engine.Step(2);
-        StartManager.Instance.OnStotyClick();
-        StartManager.Instance.VerifyControl.ConfirmButton.onClick.Invoke();
-        CreateManager.Instance.OnSkipClick();
-        CreateManager.Instance.NameInput.text = "Elk";
-        CreateManager.Instance.OnJoinClick();
-        Engine.Step();
-        return StageManager.Instance;
-    }
+    static StageManager NewTribe() => Play.NewTribe(6);
 
     // A fixed row makes key due today; the producer works the day and the manager shows what was raised.
     static void Fire(StageManager stage, string key)
     {
-        var row = new TriggerFixed(new Hashtable { { "key", key }, { "mode", 0 }, { "year", 0 }, { "month", -1 }, { "day", -1 } });
-        ConfManager.Instance.TriggerFixeds.Add(row);
-        stage.EventProducer.Work();
-        ConfManager.Instance.TriggerFixeds.Remove(row);
+        Play.Due(stage, key);
         stage.EventManager.Work();
         Engine.Step(3);
     }
