@@ -90,6 +90,31 @@ public class EventTests
     }
 
     [Fact]
+    public void AFightTakesAWeakerNeighbourNeverTheAttackerItself()
+    {
+        StageManager stage = NewTribe();
+        ConfManager conf = ConfManager.Instance;
+        var socials = stage.TribeInfo.SocialInfo.SocialDict.Values.ToList();
+        socials[0].Count = 150;
+        int id = conf.SocialItems["SocialFight"].id;
+        var fights = new List<EventInfo>();
+        // The shipped target limit, with every roll passing: each neighbour attacks once a year.
+        With(conf.SocialCalcs, id, Calc(new[] { -100, 100, 100, conf.SocialCalcs[id][0].other_limit }), () =>
+        {
+            foreach (SocialData data in socials)
+            {
+                Play.Due(stage, "SocialFight");
+                for (EventInfo info; (info = stage.EventManager.RemoveEvent()) != null; )
+                    if (info._name.StartsWith("SocialFight"))
+                        fights.Add(info);
+            }
+        });
+        Assert.Contains(fights, f => (int)f._args["attack_id"] == socials[0].ID);
+        Assert.All(fights, f => Assert.True(conf.GetTribeLevel(stage.TribeInfo.SocialInfo.SocialDict[(int)f._args["attack_id"]].Count).level
+            > conf.GetTribeLevel(stage.TribeInfo.SocialInfo.SocialDict[(int)f._args["defense_id"]].Count).level));
+    }
+
+    [Fact]
     public void NeighboursLoseByOtherWeightAndTheTribeBySelfWeight()
     {
         StageManager stage = NewTribe();
