@@ -35,9 +35,18 @@ public static class Program
             typeof(FigureControl), typeof(AssistControl), typeof(NoticeControl), typeof(VerifyControl));
         GameObject ending = Add(canvas, "EndingPanel", typeof(EndingManager));
         Forms(ending, typeof(OnfileControl), typeof(RankControl), typeof(AssistControl));
-        Forms(Add(canvas, "HykbPanel", typeof(HykbControl)), typeof(NoticeControl));
+        GameObject hykb = Add(canvas, "HykbPanel", typeof(HykbControl));
+        Forms(hykb, typeof(NoticeControl));
         foreach (GameObject panel in new[] { start, create, stage, ending })
             panel.SetActive(false);
+
+        // The labels the code shows but never writes, with the fixed wording the scene gave them.
+        Label(show.transform.Find("TechPanel").gameObject, "EmptyText", "No techs learned yet.");
+        Label(show.transform.Find("GoodsPanel").gameObject, "EmptyText", "No goods yet.");
+        Label(show.transform.Find("VersionPanel").gameObject, "PromptText", "This is the newest version.");
+        Label(hykb, "RedeemEmpty", "Nothing to redeem.");
+        Label(Add(hykb, "CoprPanel"), "Text", "Get the game from the partner's store: Go opens its page.");
+        Label(Add(hykb, "VersPanel"), "Text", "A new version is out. Update the game to play on: Go opens its page.");
 
         // The rows that panels fill by index: the policy list's direction row, then one row per wife to marry,
         // per wife to bear a child, per field to work.
@@ -104,6 +113,11 @@ public static class Program
     {
         foreach (Type type in forms)
             Add(parent, type.Name.Replace("Control", "Panel"), type).SetActive(false);
+    }
+
+    static void Label(GameObject parent, string name, string text)
+    {
+        Add(parent, name, typeof(Text)).GetComponent<Text>().text = text;
     }
 
     // A row and its widgets, each typed by its name (Text.., Input, Button, Toggle, Slider).
