@@ -21,12 +21,15 @@ public class EndingTests
         return Play.NewTribe(6, culture);
     }
 
-    // The saved game resumed in a later year holding the given ordeal (-1: none yet).
+    // The saved game resumed in a later year holding the given ordeal (-1: none yet), its kind met as when it was drawn.
     static void Resume(int year, int ordeal)
     {
         var table = (Hashtable)MiniJson.jsonDecode(GameControl.Instance.DataManager.LoadGame());
         table["year"] = year;
-        ((Hashtable)((Hashtable)table["tribe"])["ordeal"])["id"] = ordeal;
+        var saved = (Hashtable)((Hashtable)table["tribe"])["ordeal"];
+        saved["id"] = ordeal;
+        if (ordeal > 0)
+            ((ArrayList)saved["kinds"]).Add(Conf.OrdealItem2s[ordeal].kind);
         GameControl.Instance.ChangeView(GameView.Stage, table);
     }
 
@@ -97,6 +100,28 @@ public class EndingTests
         Assert.Equal(Conf.EndingItems[(int)EndingType.Flood].desc, ending.DescText.text);
         Assert.False(ending.BtnPanel1.activeSelf);
         Assert.True(ending.BtnPanel2.activeSelf);
+    }
+
+    // A survived flood is followed, in the next window, by the kind not yet met: the strangers.
+    [Fact]
+    public void ATribeThatSurvivesTheFloodMeetsTheStrangersLater()
+    {
+        StageManager stage = Begin(true);
+        Resume(17, 4);
+        OrdealItem flood = Conf.OrdealItem2s[4];
+        stage.NoticeControl.OnOKClick();
+        foreach (int id in flood.musts)
+            stage.TribeInfo.TechInfo.AddTech(id, Conf.FieldTech1s[id].field, SourceType.Study);
+        Fire(stage, "OrdealFlood");
+        Click(Row(stage.PopupControl.ListControl, 0));
+        Assert.Equal(flood.sucs_desc, stage.NoticeControl.ContentText.text);
+        stage.NoticeControl.OnOKClick();
+        stage.SaveData();
+
+        Resume(19, 4);
+        OrdealItem next = stage.TribeInfo.OrdealInfo.GetWarnOrdeal();
+        Assert.Equal(4, next.ending_type);
+        Assert.Equal(next.name, stage.NoticeControl.TitleText.text);
     }
 
     // The strangers are beaten (the tribe's power set above theirs) only with the needed skill known too.
