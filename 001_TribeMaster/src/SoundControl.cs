@@ -44,9 +44,10 @@ public class SoundControl : MonoBehaviour
         MusicSource.Play();
     }
 
+    // An empty name (a popup row without a sound) plays nothing.
     public void PlayEffect(string name)
     {
-        if (Effect)
+        if (Effect && !string.IsNullOrEmpty(name))
         {
             EffectSource.PlayOneShot(GetClip(name));
         }
