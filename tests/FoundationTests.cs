@@ -46,6 +46,34 @@ public class FoundationTests
         Assert.False(task.Running);
     }
 
+    [Fact]
+    public void TaskWaitsOutItsBodysFirstYieldAndARestartLeavesOneBodyRunning()
+    {
+        StandIn.Engine.Reset();
+        new GameObject("TaskService").AddComponent<TaskService>();
+        int steps = 0;
+        var finished = new List<bool>();
+        TaskService.Task task = TaskService.Instance.CreateTask(() => Every(1, () => steps++), finished.Add);
+        StandIn.Engine.Step(3);
+        Assert.Equal(1, steps);
+
+        // Stopped and started again while the first run waits: that run ends as stopped, the new one runs alone.
+        task.Stop();
+        task.Start();
+        StandIn.Engine.Advance(1.5f);
+        Assert.Equal(new[] { true }, finished);
+        Assert.Equal(3, steps);
+    }
+
+    private static IEnumerator Every(float seconds, System.Action tick)
+    {
+        while (true)
+        {
+            tick();
+            yield return new WaitForSeconds(seconds);
+        }
+    }
+
     private static IEnumerator Count(System.Action tick)
     {
         while (true)

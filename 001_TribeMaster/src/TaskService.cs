@@ -89,6 +89,11 @@ public class TaskService : MonoBehaviour {
         private bool _stopped;
 
         /// <summary>
+        /// 当前运行的序号
+        /// </summary>
+        private int _run;
+
+        /// <summary>
         /// 任务停止回调
         /// </summary>
         public event TaskFinished Finished;
@@ -124,27 +129,27 @@ public class TaskService : MonoBehaviour {
             }
             _paused = _stopped = false;
             _running = true;
-            TaskService.Instance.StartCoroutine(CallWrapper());
+            TaskService.Instance.StartCoroutine(CallWrapper(++_run));
         }
 
         public void Stop() {
             _stopped = true;
             // Stop takes effect at the wrapper's next loop check, after the body's current yield
-            // finishes.
+            // finishes; a Start before then leaves the stopped run to end there.
             _running = false;
         }
 
-        private IEnumerator CallWrapper() {
+        private IEnumerator CallWrapper(int run) {
             // Deferring one frame lets callers attach Finished after an auto-starting constructor
             // returns.
             yield return null;
             var invoker = _handle();
-            // An empty body is reset and then advanced again below, so it finishes at once without
-            // yielding.
-            if (invoker != null && !invoker.MoveNext()) {
-                invoker.Reset();
+            // The body's first step runs here and its yield is waited on like any other; an empty
+            // body finishes at the loop's first step.
+            if (invoker != null && invoker.MoveNext()) {
+                yield return invoker.Current;
             }
-            while (_running) {
+            while (_running && run == _run) {
                 if (_paused) {
                     yield return null;
                 }
@@ -158,8 +163,9 @@ public class TaskService : MonoBehaviour {
                 }
             }
             if (Finished != null) {
-                // The argument is true only when Stop was called; natural completion passes false.
-                Finished(_stopped);
+                // The argument is true only when Stop was called, also for a run that a later Start
+                // replaced; natural completion passes false.
+                Finished(_stopped || run != _run);
             }
         }
     }
