@@ -13,6 +13,7 @@ public class CallTxgdt : CallAdvert
 		// each call. Each method name used here has to exist on the Java side.
 		base.Init(name);
 
+		initSDK ();
 		loadInsert ();
 		loadReward ();
 	}

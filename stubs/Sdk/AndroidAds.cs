@@ -1,6 +1,7 @@
 // Stands for the ad SDKs on the device: GDT (methods of the current activity, replies by message) and Sigmob
 // (com.sigmob.windad.*, replies through the listener proxy). Each serves a blank ad that loads on a later frame,
-// and when shown plays to its end and closes. AdFill = false makes every load fail (no fill).
+// and when shown plays to its end and closes; GDT loads nothing before InitGDT has its placement ids. AdFill = false
+// makes every load fail (no fill).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -45,14 +46,16 @@ namespace StandIn {
         private static void InstallAds(JavaFake activity) {
             slots.Clear();
             string videoTarget = null;
+            bool gdt = false;
             activity
-                .On("LoadCP", _ => { Slot("gdt.cp").Load(); return null; })
+                .On("InitGDT", a => gdt = a.Length == 5)
+                .On("LoadCP", _ => { if (gdt) Slot("gdt.cp").Load(); return null; })
                 .On("GetHaveCP", _ => Slot("gdt.cp").Ready)
                 .On("ShowCP", a => {
                     string target = (string)a[0];
                     return Slot("gdt.cp").Show(() => SendMessage(target, "CPBack", "ADClosed"));
                 })
-                .On("LoadVideoAD", a => { videoTarget = (string)a[0]; Slot("gdt.video").Load(); return null; })
+                .On("LoadVideoAD", a => { videoTarget = (string)a[0]; if (gdt) Slot("gdt.video").Load(); return null; })
                 .On("IsShowVideo", _ => Slot("gdt.video").Ready ? 1 : 0)
                 .On("ShowVideoAD", _ => {
                     string target = videoTarget;
