@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using TribeMaster.Conf;
 using TribeMaster.Data;
 using Xunit;
@@ -27,5 +28,20 @@ public class DataTests
         Assert.Equal(data.Name, tribe.Name.Value);
         Assert.InRange(tribe.TotalCount, data.Conf.count[0], data.Conf.count[1]);
         Assert.NotEmpty(tribe.SocialInfo.SocialDict);
+    }
+
+    [Fact]
+    public void ARemoteCustThatIsNoObjectOrLacksTheKeyKeepsTheLocalOne()
+    {
+        StandIn.Engine.Reset();
+        Program.BuildScene();
+        CustomManager cust = GameControl.Instance.CustomManager;
+        int count = cust.TriggerFigures.Count;
+        var callback = typeof(CustomManager).GetMethod("Callback", BindingFlags.NonPublic | BindingFlags.Instance);
+        foreach (string text in new[] { "<html>busy</html>", "[1,2]", "{\"10001\":{}}" })
+        {
+            callback.Invoke(cust, new object[] { true, text });
+            Assert.Equal(count, cust.TriggerFigures.Count);
+        }
     }
 }

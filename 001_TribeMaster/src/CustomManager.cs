@@ -440,8 +440,8 @@ public class CustomManager
     /// </summary>
     private void Callback(bool flag, string data)
     {
-        // A failed request leaves the local data in place. A successful one replaces it
-        // completely, even if its content parses to nothing.
+        // A failed request leaves the local data in place. A successful one whose content holds
+        // the key replaces it completely, even if that parses to nothing.
         if (flag)
         {
             ParseData(data);
@@ -455,13 +455,6 @@ public class CustomManager
     {
         try
         {
-            // Everything is cleared before the content is checked. Data that fails to decode,
-            // lacks the key, or throws midway leaves the collections empty or partly filled.
-            _fixed_names.Clear();
-            _fixed_tribes.Clear();
-            _fixed_figures.Clear();
-            _trigger_tribes.Clear();
-            _trigger_figures.Clear();
             ArrayList temp = null;
             CustomName n;
             CustomTribe t;
@@ -482,6 +475,13 @@ public class CustomManager
             {
                 return;
             }
+            // Everything is cleared once the content is checked. Data that fails to decode or
+            // lacks the key keeps what was loaded; data that throws midway leaves it partly filled.
+            _fixed_names.Clear();
+            _fixed_tribes.Clear();
+            _fixed_figures.Clear();
+            _trigger_tribes.Clear();
+            _trigger_figures.Clear();
             if (obj.ContainsKey("fixednames"))
             {
                 temp = obj["fixednames"] as ArrayList;
