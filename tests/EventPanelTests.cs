@@ -119,6 +119,50 @@ public class EventPanelTests
         Assert.False(stage.PopupControl.gameObject.activeSelf);
     }
 
+    // Each group holds its weighted outcome behind nine entries of the other one, whose weight is 0.
+    // The returned action puts the groups and weights back.
+    static Action Weigh<T>(IEnumerable<List<T>> groups, Func<T, bool> weighted, Func<T, int> weight, Action<T, int> weigh)
+    {
+        Action undo = null;
+        foreach (List<T> group in groups)
+        {
+            var items = group.ToList();
+            var weights = items.Select(weight).ToList();
+            undo += () => { group.Clear(); group.AddRange(items); for (int i = 0; i < items.Count; i++) weigh(items[i], weights[i]); };
+            T pick = group.First(weighted), other = group.First(o => !weighted(o));
+            weigh(pick, 100);
+            weigh(other, 0);
+            group.Clear();
+            group.AddRange(Enumerable.Repeat(other, 9).Append(pick));
+        }
+        return undo;
+    }
+
+    [Fact]
+    public void AHerdMoveAndABeastFightTakeTheOutcomeTheirWeightsGive()
+    {
+        StageManager stage = NewTribe();
+        TribeInfo tribe = stage.TribeInfo;
+        ConfManager conf = ConfManager.Instance;
+        Action undo = Weigh(conf.AnimalMoves.Values, m => m.up_loss == 0, m => m.weight, (m, w) => m.weight = w)
+            + Weigh(conf.BeastFights[4].Values, f => f.result > 0, f => f.weight, (f, w) => f.weight = w);
+        try
+        {
+            Show(stage, "AnimalMove");
+            Press(Item(stage.PopupControl.ListControl, 1));
+            Assert.Contains("no one was hurt", stage.NoticeControl.ContentText.text);
+            stage.NoticeControl.OnOKClick();
+
+            BeastItem beast = conf.BeastItem1s.Values.First();
+            Show(stage, "BeastCome", ("id", beast.id), ("tribe_id", tribe.SocialInfo.SocialDict.Keys.First()));
+            Engine.Advance(stage.PopupInter);
+            int hunt = Enumerable.Range(0, stage.PopupControl.ListControl.transform.childCount).First(i => Label(stage, i) == conf.PopupInfos["BeastCome"].fourth);
+            Press(Item(stage.PopupControl.ListControl, hunt));
+            Assert.True(tribe.BeastInfo.IsDeath(beast.id));
+        }
+        finally { undo(); }
+    }
+
     [Fact]
     public void ANoticeClosesOnItsTimerAndLeavesTheNextEventAlone()
     {

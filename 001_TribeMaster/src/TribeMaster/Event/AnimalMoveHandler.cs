@@ -104,7 +104,7 @@ namespace TribeMaster.Event
 			int rand = conf_manager.Random(0, 100);
 			foreach (AnimalMove obj in result) {
 				if (rand < obj.weight) {
-					return result [conf_manager.Random(0, result.Count)];
+					return obj;
 				}
 				rand -= obj.weight;
 			}
