@@ -105,18 +105,24 @@ public class EventPanelTests
     }
 
     [Fact]
-    public void AYearWithoutYoungPeopleSaysSoAndThePopupClosesOnItsTimer()
+    public void MatchmakingSaysThereAreNoYoungAndClosesOnItsTimerOrCountsThem()
     {
         StageManager stage = NewTribe();
         TribeInfo tribe = stage.TribeInfo;
-        MemberData cohort = tribe.MemberInfo.GetMember(tribe.TimeManager.CurrentYear - ConfManager.Instance.GlobalInfos["MarryAge"]);
+        int birth = tribe.TimeManager.CurrentYear - ConfManager.Instance.GlobalInfos["MarryAge"];
+        MemberData cohort = tribe.MemberInfo.GetMember(birth);
         cohort?.UpdCount(-cohort.MaleCount, -cohort.FemaleCount);
         Show(stage, "BlindDate");
-        Assert.EndsWith("0 young men and 0 young women are of age.", stage.PopupControl.ContentText.text);
+        Assert.EndsWith(ConfManager.Instance.ShowInfos["BlindNoPart"], stage.PopupControl.ContentText.text);
         Engine.Advance(4.5f);
         Assert.Equal("Close (1)", stage.PopupControl.CloseText.text);
         Engine.Advance(1);
         Assert.False(stage.PopupControl.gameObject.activeSelf);
+
+        tribe.MemberInfo.UpdMember(birth, 3, 2);
+        Show(stage, "BlindDate");
+        Engine.Advance(stage.PopupInter);
+        Assert.EndsWith("3 young men and 2 young women are of age.", stage.PopupControl.ContentText.text);
     }
 
     // Each group holds its weighted outcome behind nine entries of the other one, whose weight is 0.

@@ -26,14 +26,14 @@ namespace TribeMaster.Event
             // for matchmaking.
             MemberData data = _tribe_info.MemberInfo.GetMember(_tribe_info.TimeManager.CurrentYear - age);
             if(data == null || data.TotalCount == 0){
-                _popup_control.SetContent(string.Format(_popup_info.content, string.Format(_instance.ShowInfos["BlindNoPart"], 0, 0)))
+                _popup_control.SetContent(string.Format(_popup_info.content, _instance.ShowInfos["BlindNoPart"]))
                 .AddButton(_popup_info.first, OnClick)
                 .SetClose(OnClick,5)
                 .FinishShow();
             }else{
                 // Male and female counts of the cohort are filled into the shown text for the
                 // player's choice.
-                string desc = string.Format(_instance.ShowInfos["BlindNoPart"], data.MaleCount, data.FemaleCount);
+                string desc = string.Format(_instance.ShowInfos["BlindPart"], data.MaleCount, data.FemaleCount);
                 _popup_control.SetContent(string.Format(_popup_info.content, desc))
                 .AddButton(_popup_info.second, ()=>{OnSwapInClick(2, data);})
                 .AddButton(_popup_info.third, ()=>{OnSwapDrawClick(3,data);})
