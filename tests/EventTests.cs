@@ -162,6 +162,22 @@ public class EventTests
     }
 
     [Fact]
+    public void SearchesAndBeastsDrawOnlyAKindWithSomethingLeft()
+    {
+        StageManager stage = NewTribe();
+        TribeInfo tribe = stage.TribeInfo;
+        // The used-up kinds hold most of the weight; each draw still finds one of the kind left.
+        foreach (int goods in new[] { 1, 2, 3, 4 })
+            tribe.GoodsInfo.AddGoods(goods, 0);
+        tribe.TempInfo.AddTemp(-1, 100, 106, 1);
+        tribe.Search.Change(1000);
+        foreach (int beast in new[] { 1, 2, 3 })
+            tribe.BeastInfo.AddOccur(beast);
+        Assert.Equal(new[] { 5, 6 }, new[] { 0, 1 }.Select(_ => (int)Raise(stage, "SearchGoods").Single()._args["id"]).OrderBy(id => id));
+        Assert.Equal(new[] { 4, 5 }, new[] { 0, 1 }.Select(_ => (int)Raise(stage, "BeastCome").Single()._args["id"]).OrderBy(id => id));
+    }
+
+    [Fact]
     public void RefugeesJoin()
     {
         StageManager stage = NewTribe();

@@ -49,7 +49,7 @@ namespace TribeMaster.Event
 				if(random.weight == 0)
 					continue;	// 无效的出现权重
 				// 检查该种类物品是否有未拥有物品
-				foreach(GoodsItem item in conf_manager.GoodsItem1s.Values) {
+				foreach(GoodsItem item in conf_manager.GoodsItem2s[random.type]) {
 					if(backpack.IsExist(item.id))
 						continue;	// 该物品已存在
 					if(social && item.social <= 0)
@@ -191,9 +191,9 @@ namespace TribeMaster.Event
 				if(random.weight == 0)
 					continue;	// 无效的出现权重
 				// 检查该种类物品是否有未拥有物品
-				foreach(BeastItem item in conf_manager.BeastItem1s.Values) {
-					// A beast kind qualifies while any beast has not yet occurred; its weight
-					// counts once.
+				foreach(BeastItem item in conf_manager.BeastItem2s[random.kind]) {
+					// A beast kind qualifies while any beast of that kind has not yet occurred; its
+					// weight counts once.
 					if(backpack.IsOccur(item.id))
 						continue;	// 该物品已存在
 					can_beasts.Add(random);
