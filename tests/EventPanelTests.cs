@@ -170,6 +170,16 @@ public class EventPanelTests
     }
 
     [Fact]
+    public void ABreakForAFigureThatIsGoneShowsNothingAndTheNextEventFollows()
+    {
+        StageManager stage = NewTribe();
+        Show(stage, "FigureBreak", ("id", -1));
+        Show(stage, "RefugeeJoin");
+        Assert.True(stage.PopupControl.gameObject.activeSelf);
+        Assert.Equal(ConfManager.Instance.PopupInfos["RefugeeJoin"].title, stage.PopupControl.TitleText.text);
+    }
+
+    [Fact]
     public void ANoticeClosesOnItsTimerAndLeavesTheNextEventAlone()
     {
         StageManager stage = NewTribe();

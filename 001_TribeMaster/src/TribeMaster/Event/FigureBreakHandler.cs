@@ -18,11 +18,12 @@ namespace TribeMaster.Event
             // The figure must be looked up before its field allocation.
             int id = int.Parse(info._args["id"].ToString());
             FigureData figure = _tribe_info.FigureInfo.GetFigure(id);
-            AllocData field = _tribe_info.AllocInfo.GetAlloc(figure.Fieldt);
             // Past the field's notify limit, the break is only recorded and no popup is shown;
-            // otherwise the count goes up and the popup is allowed.
+            // otherwise the count goes up and the popup is allowed. A figure that is gone shows
+            // nothing.
             if (figure != null)
             {
+                AllocData field = _tribe_info.AllocInfo.GetAlloc(figure.Fieldt);
                 FieldItem conf = ConfManager.Instance.FieldItems[figure.Fieldt];
                 if (conf.notify_limit <= field.Notify)
                 {
@@ -31,7 +32,7 @@ namespace TribeMaster.Event
                 }
                 ++field.Notify;
             }
-            return true;
+            return figure != null;
         }
 
         protected override void OnHandle(EventInfo info)
