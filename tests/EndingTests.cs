@@ -48,10 +48,10 @@ public class EndingTests
 
     static void Click(Transform t) => t.GetComponent<Button>().onClick.Invoke();
 
-    // A request on the network: frames run in real time until it has answered.
+    // A request on the network: frames run in real time until it has answered, at the latest at its 30 s timeout.
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 1000 && !done(); i++, Thread.Sleep(10))
+        for (int i = 0; i < 3200 && !done(); i++, Thread.Sleep(10))
             Engine.Step();
     }
 
