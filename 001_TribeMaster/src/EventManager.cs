@@ -44,8 +44,8 @@ public class EventManager : IEventManager
         {
             EventHandler handler = GetEventHandler(_handle_event._name);
             // Lets the handler of the event in progress close itself when the task is stopped
-            // mid-event.
-            handler.Finish();
+            // mid-event; an event with no handler has nothing to close.
+            handler?.Finish();
         }
 
     }

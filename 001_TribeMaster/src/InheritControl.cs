@@ -54,7 +54,7 @@ public class InheritControl : FormControl
                 }
                 else
                 {
-                    return 1;
+                    return x.ID > y.ID ? 1 : 0;
                 }
             }
         });

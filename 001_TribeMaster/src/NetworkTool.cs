@@ -104,6 +104,7 @@ public class NetworkTool {
                 }
             }
         }
+        request.Dispose();
     }
 
     /// <summary>
@@ -136,5 +137,6 @@ public class NetworkTool {
                 }
             }
         }
+        request.Dispose();
     }
 }

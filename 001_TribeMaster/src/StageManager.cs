@@ -608,7 +608,7 @@ public class StageManager : MonoBehaviour
     public void HideBanner()
     {
         AdsControl.Instance.HideBanner();
-        ViewControl.RefreshAuthor(true);
+        ViewControl.RefreshAuthor(false);
     }
 
     //-------------------------------------------------------------------------

@@ -63,12 +63,13 @@ public class StorageTool {
     /// <param name="texture">Texture</param>
     /// <returns></returns>
     public static bool SavePngCopy(string path, Texture2D texture) {
+        Texture2D texture2d = null;
         try {
             if (null == texture) {
                 return false;
             }
             Rect rect = new Rect(0, 0, texture.width, texture.height);
-            Texture2D texture2d = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
+            texture2d = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
             // Copying into a new RGB24 texture drops alpha and allows encoding a source whose own
             // format cannot be encoded directly.
             texture2d.SetPixels(texture.GetPixels());
@@ -78,14 +79,17 @@ public class StorageTool {
                 return false;
             }
             File.WriteAllBytes(path, data);
-            // The temporary copy is destroyed only after a successful write; early returns and
-            // exceptions skip it.
-            UnityEngine.Object.DestroyImmediate(texture2d);
             return true;
         }
         catch (Exception ex) {
             Debug.LogError(ex.Message);
             return false;
+        }
+        finally {
+            // The temporary copy is destroyed on every way out, failed ones too.
+            if (null != texture2d) {
+                UnityEngine.Object.DestroyImmediate(texture2d);
+            }
         }
     }
 
@@ -121,12 +125,13 @@ public class StorageTool {
     /// <param name="texture">Texture</param>
     /// <returns></returns>
     public static bool SaveJpgCopy(string path, Texture2D texture) {
+        Texture2D texture2d = null;
         try {
             if (null == texture) {
                 return false;
             }
             Rect rect = new Rect(0, 0, texture.width, texture.height);
-            Texture2D texture2d = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
+            texture2d = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
             // GetPixels needs the source to be readable; otherwise the exception is caught and
             // false is returned.
             texture2d.SetPixels(texture.GetPixels());
@@ -136,12 +141,16 @@ public class StorageTool {
                 return false;
             }
             File.WriteAllBytes(path, data);
-            UnityEngine.Object.DestroyImmediate(texture2d);
             return true;
         }
         catch (Exception ex) {
             Debug.LogError(ex.Message);
             return false;
+        }
+        finally {
+            if (null != texture2d) {
+                UnityEngine.Object.DestroyImmediate(texture2d);
+            }
         }
     }
 }

@@ -58,6 +58,10 @@ namespace UnityEngine.Networking {
             return op;
         }
 
+        // The response is read whole and released during the send, so nothing is left to release.
+        public void Dispose() {
+        }
+
         private void Fail(string message) {
             isNetworkError = true;
             error = message;

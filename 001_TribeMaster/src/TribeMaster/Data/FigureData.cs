@@ -347,23 +347,18 @@ namespace TribeMaster.Data {
 		public FigureData AddFigure(Conf.FigureItem item)
 		{
             // The figure starts with talent 0 and then gets a random increase from the tribe's
-            // BornItem range, inclusive of the upper bound.
+            // BornItem range, inclusive of the upper bound, or 20..99 for a tribe without one.
             FigureData result = AddFigure(item.birth, item.sex, item.name, item.type, item.@field, 0);
 
             Conf.ConfManager conf = Conf.ConfManager.Instance;
-            if (conf.BornItems.ContainsKey(_tribe_info.Ident))
+            if (!conf.BornItems.ContainsKey(_tribe_info.Ident))
             {
-                // This inner check is always false inside the outer check, so the 20..100 branch
-                // never runs.
-                if (!conf.BornItems.ContainsKey(_tribe_info.Ident))
-                {
-                    result.ChangeField(Conf.ConfManager.Instance.Random(20, 100));
-                }
-                else
-                {
-                    Conf.BornItem born = conf.BornItems[_tribe_info.Ident];
-                    result.ChangeField(Conf.ConfManager.Instance.Random(born.talent[0], born.talent[1]+1));
-                }
+                result.ChangeField(Conf.ConfManager.Instance.Random(20, 100));
+            }
+            else
+            {
+                Conf.BornItem born = conf.BornItems[_tribe_info.Ident];
+                result.ChangeField(Conf.ConfManager.Instance.Random(born.talent[0], born.talent[1]+1));
             }
 
             return result;

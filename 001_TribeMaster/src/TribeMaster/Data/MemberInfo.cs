@@ -299,6 +299,9 @@ namespace TribeMaster.Data
                 _member_dict[member_data.Birth] = member_data;
             }
             HashCodeTool.Decode(table["points"] as Hashtable, _point_dict);
+            // The year's born and death counters go on where a save made mid-year left them.
+            _born_count = !table.ContainsKey("born") ? _born_count : int.Parse(table["born"].ToString());
+            _death_count = !table.ContainsKey("death") ? _death_count : int.Parse(table["death"].ToString());
         }
 
         public override Hashtable Pack()
@@ -310,6 +313,8 @@ namespace TribeMaster.Data
             }
             table["members"] = list;
             table["points"] = HashCodeTool.Encode(_point_dict);
+            table["born"] = _born_count;
+            table["death"] = _death_count;
             return table;
         }
     }
