@@ -59,9 +59,6 @@ public class ActionControl : MonoBehaviour
 	/// ShowPanel when a detail panel closes.
 	/// </summary>
 	private Dictionary<GameObject,bool> _panel_record;
-
-	private static UnityAction du;
-	private static UnityAction dv;
 	#endregion
 
 	#region  内部构造函数定义区
@@ -126,10 +123,10 @@ public class ActionControl : MonoBehaviour
 		if(ai.IsActive(ActiveType.Advert))
 		{
 			var ci = ConfManager.Instance;
-			var gi = GameControl.Instance.BornManager.GetLevel();
+			var level = GameControl.Instance.BornManager.GetLevel();
 			// Born items are keyed by level times 100 plus the born kind, e.g. level 2 with kind 5
 			// reads key 205; a missing key throws.
-			var bi = ci.BornItems [gi * 100 + ci.AdvertKinds [4].born];
+			var bi = ci.BornItems [level * 100 + ci.AdvertKinds [4].born];
 			var content = string.Format (ci.ShowInfos ["ReopenVerify"],
 				              bi.count [0], bi.count [1], 
 				              bi.talent [0], bi.talent [1]);
