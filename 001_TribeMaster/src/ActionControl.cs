@@ -126,14 +126,14 @@ public class ActionControl : MonoBehaviour
 			var level = GameControl.Instance.BornManager.GetLevel();
 			// Born items are keyed by level times 100 plus the born kind, e.g. level 2 with kind 5
 			// reads key 205; a missing key throws.
-			var bi = ci.BornItems [level * 100 + ci.AdvertKinds [4].born];
+			var bi = ci.BornItems [level * 100 + ci.AdvertKinds [(int)AdvertType.Reward].born];
 			var content = string.Format (ci.ShowInfos ["ReopenVerify"],
 				              bi.count [0], bi.count [1], 
 				              bi.talent [0], bi.talent [1]);
 			
 			this.VerifyControl.Show ();
 			this.VerifyControl.SetContent (content)
-			    .SetConfirm (() => StageManager.Instance.HandleReopen (4));
+			    .SetConfirm (() => StageManager.Instance.HandleReopen ((int)AdvertType.Reward));
 		}
 		else
 		{
@@ -276,7 +276,7 @@ public class ActionControl : MonoBehaviour
 		if(ai.IsActive(ActiveType.Advert))
 		{
 			var ci = ConfManager.Instance;
-			var conf = ci.AdvertKinds [4];
+			var conf = ci.AdvertKinds [(int)AdvertType.Reward];
 			var info = string.Format(ci.ShowInfos ["GodfNofify"], conf.fortune);
 
 			this.NoticeControl.Show(() =>

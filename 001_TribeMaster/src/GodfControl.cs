@@ -60,10 +60,10 @@ public class GodfControl : FormControl
     {
         ConfManager conf_m = ConfManager.Instance;
         TribeInfo info = StageManager.Instance.TribeInfo;
-        // Rows 3 and 4 are read here only to show the fortune each ad would grant; the grant
-        // itself indexes by the returned ad type.
-        AdvertKind conf_s = conf_m.AdvertKinds[3];
-        AdvertKind conf_b = conf_m.AdvertKinds[4];
+        // The interstitial and reward rows are read here only to show the fortune each ad would
+        // grant; the grant itself indexes by the returned ad type.
+        AdvertKind conf_s = conf_m.AdvertKinds[(int)AdvertType.Insert];
+        AdvertKind conf_b = conf_m.AdvertKinds[(int)AdvertType.Reward];
 
         // 描述
         ContentText.text = string.Format(conf_m.ShowInfos["GodfDesc"], conf_s.fortune, conf_b.fortune, info.Fortune.Value, info.Fortune.Max);
