@@ -159,9 +159,7 @@ public class ChildControl : FormControl
     {
         int index = 0;
         TribeInfo tribe = StageManager.Instance.TribeInfo;
-        // The sex value 3 selects which figures are listed here as wives.
-        int sex = 3;
-        List<FigureData> list = tribe.FigureInfo.GetFigures(sex);
+        List<FigureData> list = tribe.FigureInfo.GetFigures((int)FigureKind.Wife);
         foreach(FigureData data in list)
         {
             ShowWifeItem(index, data);
@@ -256,7 +254,7 @@ public class ChildControl : FormControl
         {
             // min and max are captured at build time, so the child uses the range the row shows.
             FigureData child_data = info.FigureInfo.AddFigure(info.TimeManager.CurrentYear, confm.RandPeopleSex(1),
-                                                              4, field_conf.id, confm.Random(min, max));
+                                                              (int)FigureKind.Child, field_conf.id, confm.Random(min, max));
             father_data.AddChild(child_data.ID);
             mother_data.AddChild(child_data.ID);
             // Links both parents before the record and notice are written.
