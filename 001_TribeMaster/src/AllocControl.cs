@@ -67,17 +67,17 @@ public class AllocControl : GuideControl
 	{
 		var ti = StageManager.Instance.TribeInfo;
 		
-		var hint = 0;
-		var gatr = 0;
-		var food = 0;
-		var cotr = 0;
-		var farm = 0;
+		var farm_limit = 0;
+		var hunt_limit = 0;
+		var gather_limit = 0;
+		var craft_limit = 0;
+		var teach_limit = 0;
 
-		var flkp = 0f;
-		var ffkp = 0f;
-		var fbkp = 0f;
-		var facc = 0f;
-		var ftea = 0f;
+		var farm_speed = 0f;
+		var hunt_speed = 0f;
+		var gather_speed = 0f;
+		var craft_speed = 0f;
+		var teach_speed = 0f;
 
 		// Fields 1 to 5 are queried in turn; a field that is not open reports 0 for both its limit
 		// and speed.
@@ -85,44 +85,44 @@ public class AllocControl : GuideControl
 		var conf = ti.AllocInfo.GetAlloc(temp);
 		if(conf.Open > 0)
 		{
-			hint = ti.GetWlimit(temp);
-			flkp = ti.GetFspeed(temp);
+			farm_limit = ti.GetWlimit(temp);
+			farm_speed = ti.GetFspeed(temp);
 		}
 
 		temp = 2;
 		conf = ti.AllocInfo.GetAlloc(temp);
 		if(conf.Open > 0)
 		{
-			gatr = ti.GetWlimit(temp);
-			ffkp = ti.GetFspeed(temp);
+			hunt_limit = ti.GetWlimit(temp);
+			hunt_speed = ti.GetFspeed(temp);
 		}
 
 		temp = 3;
 		conf = ti.AllocInfo.GetAlloc(temp);
 		if(conf.Open > 0)
 		{
-			food = ti.GetWlimit(temp);
-			fbkp = ti.GetFspeed(temp);
+			gather_limit = ti.GetWlimit(temp);
+			gather_speed = ti.GetFspeed(temp);
 		}
 
 		temp = 4;
 		conf = ti.AllocInfo.GetAlloc(temp);
 		if(conf.Open > 0)
 		{
-			cotr = ti.GetWlimit(temp);
-			facc = ti.GetFspeed(temp);
+			craft_limit = ti.GetWlimit(temp);
+			craft_speed = ti.GetFspeed(temp);
 		}
 
 		temp = 5;
 		conf = ti.AllocInfo.GetAlloc(temp);
 		if(conf.Open > 0)
 		{
-			farm = ti.GetWlimit(temp);
-			ftea = ti.GetFspeed(temp);
+			teach_limit = ti.GetWlimit(temp);
+			teach_speed = ti.GetFspeed(temp);
 		}
 
 		this.AssistControl.Show();
-		this.AssistControl.SetInfo("Alloc",hint,flkp,gatr,ffkp,food,fbkp,cotr,facc,farm,ftea);
+		this.AssistControl.SetInfo("Alloc",farm_limit,farm_speed,hunt_limit,hunt_speed,gather_limit,gather_speed,craft_limit,craft_speed,teach_limit,teach_speed);
 	}
 
 	/// <summary>
@@ -180,7 +180,7 @@ public class AllocControl : GuideControl
 		this.PromptText.gameObject.SetActive(false);
 		base.OnShow();
 
-		var ai = 0;
+		var row = 0;
 		AllocData adata = null;
 
 		this._show_temp.Clear();
@@ -193,25 +193,25 @@ public class AllocControl : GuideControl
 		this._total_count = ti.GetCount(ci.SectionAges[2]);
 		this.TotalText.text = this._total_count.ToString();
 
-		foreach(var ii in ci.FieldItems.Values) 
+		foreach(var field in ci.FieldItems.Values) 
 		{
-			adata = ti.AllocInfo.GetAlloc(ii.id);
-			if(adata != null && ii.work > 0 && adata.Open > 0) 
+			adata = ti.AllocInfo.GetAlloc(field.id);
+			if(adata != null && field.work > 0 && adata.Open > 0) 
 			{
-				this._alloc_temp[ii.id] = adata.Count;
-				this.ShowItem(ai,ii);
+				this._alloc_temp[field.id] = adata.Count;
+				this.ShowItem(row,field);
 
-				ai ++;
+				row ++;
 			}
 		}
 		// The list height grows with the visible rows, e.g. 4 rows at 80 units tall gives 320.
-		var ri = ai * this.ItemHeight;
+		var height = row * this.ItemHeight;
 
 		var rect = this.ListPanel.GetComponent<RectTransform>();
-		rect.sizeDelta = new Vector2(rect.sizeDelta.x,ri);
+		rect.sizeDelta = new Vector2(rect.sizeDelta.x,height);
 		// Rows are reused by index; leftover rows are hidden, and the list needs at least as many
 		// children as open fields or GetChild throws.
-		for (int i = ai; i < this.ListPanel.transform.childCount; i++)
+		for (int i = row; i < this.ListPanel.transform.childCount; i++)
 		{
 			this.ListPanel.transform.GetChild(i).gameObject.SetActive(false);
 		}
