@@ -143,9 +143,9 @@ public class BornManager
     public int GetLevel()
     {
         // Level is at least 1 even when achievement 50 has no effect yet.
-        int level_1 = 1;
-        int level_2 = (int)_control.AchievManager.GetEffect(50);
-        return level_2 > level_1 ? level_2 : level_1;
+        int min_level = 1;
+        int achiev_level = (int)_control.AchievManager.GetEffect(50);
+        return achiev_level > min_level ? achiev_level : min_level;
     }
 
 
