@@ -238,16 +238,16 @@ public class BattleControl : FormControl
                     int left_count = all_count - use_count;
                     // Each step removes between a quarter and three quarters of the total, capped
                     // by what is left and at least 1, e.g. total 10, 7 left: range 2..7.
-                    int loss_dwon = all_count / 4;
+                    int loss_down = all_count / 4;
                     int loss_up = all_count * 3 / 4;
                     // Caps keep the sum of shown losses from exceeding the total, so the loop
                     // always ends.
-                    loss_dwon = loss_dwon > left_count ? left_count : loss_dwon;
-                    loss_dwon = loss_dwon == 0 ? 1 : loss_dwon;
+                    loss_down = loss_down > left_count ? left_count : loss_down;
+                    loss_down = loss_down == 0 ? 1 : loss_down;
                     loss_up = loss_up > left_count ? left_count : loss_up;
                     loss_up = loss_up == 0 ? 1 : loss_up;
                     // Random's upper bound is exclusive here, hence loss_up + 1.
-                    int loss_count = conf_manager.Random(loss_dwon, loss_up + 1);
+                    int loss_count = conf_manager.Random(loss_down, loss_up + 1);
                     // Once a tribe's whole loss is shown it leaves both maps, so it is never
                     // picked again.
                     if(loss_count == left_count)
