@@ -118,37 +118,37 @@ public class HelpControl : FormControl
             // 官吏
             int limit1 = 0, limit2 = 0, limit3 = 0, limit4 = 0, limit5 = 0;
             float rate1 = 0, rate2 = 0, rate3 = 0, rate4 = 0, rate5 = 0;
-            int ate = 1;
-            if (info.AllocInfo.GetAlloc(ate).Open > 0)
+            int field = 1;
+            if (info.AllocInfo.GetAlloc(field).Open > 0)
             {
-                limit1 = info.GetWlimit(ate);
-                rate1 = info.GetFspeed(ate);
+                limit1 = info.GetWlimit(field);
+                rate1 = info.GetFspeed(field);
             }
-            ate = 2;
-            if (info.AllocInfo.GetAlloc(ate).Open > 0)
+            field = 2;
+            if (info.AllocInfo.GetAlloc(field).Open > 0)
             {
-                limit2 = info.GetWlimit(ate);
-                rate2 = info.GetFspeed(ate);
-            }
-
-            ate = 3;
-            if (info.AllocInfo.GetAlloc(ate).Open > 0)
-            {
-                limit3 = info.GetWlimit(ate);
-                rate3 = info.GetFspeed(ate);
-            }
-            ate = 4;
-            if (info.AllocInfo.GetAlloc(ate).Open > 0)
-            {
-                limit4 = info.GetWlimit(ate);
-                rate4 = info.GetFspeed(ate);
+                limit2 = info.GetWlimit(field);
+                rate2 = info.GetFspeed(field);
             }
 
-            ate = 5;
-            if (info.AllocInfo.GetAlloc(ate).Open > 0)
+            field = 3;
+            if (info.AllocInfo.GetAlloc(field).Open > 0)
             {
-                limit5 = info.GetWlimit(ate);
-                rate5 = info.GetFspeed(ate);
+                limit3 = info.GetWlimit(field);
+                rate3 = info.GetFspeed(field);
+            }
+            field = 4;
+            if (info.AllocInfo.GetAlloc(field).Open > 0)
+            {
+                limit4 = info.GetWlimit(field);
+                rate4 = info.GetFspeed(field);
+            }
+
+            field = 5;
+            if (info.AllocInfo.GetAlloc(field).Open > 0)
+            {
+                limit5 = info.GetWlimit(field);
+                rate5 = info.GetFspeed(field);
             }
             AssistControl.SetInfo(conf.key, limit1, rate1, limit2, rate2, limit3, rate3, limit4, rate4, limit5, rate5);
         }
