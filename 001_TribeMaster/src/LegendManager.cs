@@ -42,7 +42,7 @@ public class LegendManager
         // Returns the first qualifying legend not yet done and records it. If every qualifying one
         // is done, it returns the first of those, or null if none qualify.
         bool temp = true;
-        LegendItem conf_m = null;
+        LegendItem first_done = null;
 
         int total = info.TotalCount;
 
@@ -76,15 +76,15 @@ public class LegendManager
                 }
                 else
                 {
-                    if (conf_m == null)
+                    if (first_done == null)
                     {
-                        conf_m = conf;
+                        first_done = conf;
                     }
                 }
             }
         }
 
-        return conf_m;
+        return first_done;
     }
 
     // 加载信息

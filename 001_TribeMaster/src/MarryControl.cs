@@ -51,7 +51,7 @@ public class MarryControl : FormControl
         PromptText.gameObject.SetActive(false);
 
         int index = 0;
-        BornItem born_m = null;
+        BornItem born_conf = null;
         
         _use_count = 0;
         _choose_set.Clear();
@@ -69,14 +69,14 @@ public class MarryControl : FormControl
         int fkind = (int)FigureKind.Wife;
         if (conf_m.BornItems.ContainsKey(t_info.Ident))
         {
-            born_m = conf_m.BornItems[t_info.Ident];
+            born_conf = conf_m.BornItems[t_info.Ident];
         }
         foreach (FigureItem conf in conf_m.FigureItems.Values)
         {
             if (conf.type == fkind)
             {
                 // 只取婚配的
-                if (born_m == null)
+                if (born_conf == null)
                 {
                     // With no birth config for this tribe's ident, talent is rolled from 20 to 100
                     // with the top excluded, if Random works like Unity's int range; the config
@@ -85,7 +85,7 @@ public class MarryControl : FormControl
                 }
                 else
                 {
-                    _talent_dict[conf.id] = conf_m.Random(born_m.talent[0], born_m.talent[1] + 1);
+                    _talent_dict[conf.id] = conf_m.Random(born_conf.talent[0], born_conf.talent[1] + 1);
                 }
                 // Rows come straight from ListPanel children by index, so the panel needs at least
                 // as many children as there are wife entries.
