@@ -128,35 +128,35 @@ public class OnfileControl : FormControl
     /// 项显示
     private void ShowItem(int ident, Transform form, OnfileData data)
     {
-        GameObject containA = form.Find("Text1").gameObject;
-        GameObject containB = form.Find("Text2").gameObject;
-        GameObject containC = form.Find("Text3").gameObject;
+        GameObject name_text = form.Find("Text1").gameObject;
+        GameObject desc_text = form.Find("Text2").gameObject;
+        GameObject empty_text = form.Find("Text3").gameObject;
 
-        GameObject butAa = form.Find("Button1").gameObject;
-        GameObject butAd = form.Find("Button2").gameObject;
-        GameObject butAs = form.Find("Button3").gameObject;
+        GameObject upload_button = form.Find("Button1").gameObject;
+        GameObject delete_button = form.Find("Button2").gameObject;
+        GameObject save_button = form.Find("Button3").gameObject;
 
         Button button;
         // An empty slot shows a placeholder in Show mode. In Save mode it shows a save button
         // instead.
         if (data == null)
         {
-            containA.SetActive(false);
-            containB.SetActive(false);
+            name_text.SetActive(false);
+            desc_text.SetActive(false);
 
-            butAa.SetActive(false);
-            butAd.SetActive(false);
+            upload_button.SetActive(false);
+            delete_button.SetActive(false);
             switch (_view_mode)
             {
             case OnfileMode.Show:
-                containC.SetActive(true);
-                butAs.SetActive(false);
+                empty_text.SetActive(true);
+                save_button.SetActive(false);
                 break;
             case OnfileMode.Save:
-                containC.SetActive(false);
-                butAs.SetActive(true);
+                empty_text.SetActive(false);
+                save_button.SetActive(true);
 
-                button = butAs.GetComponent<Button>();
+                button = save_button.GetComponent<Button>();
                 button.onClick.RemoveAllListeners();
                 // Captures this slot's number and row, so the save fills that slot and redraws it
                 // in place.
@@ -168,28 +168,28 @@ public class OnfileControl : FormControl
         }
         else
         {
-            containA.SetActive(true);
-            containB.SetActive(true);
+            name_text.SetActive(true);
+            desc_text.SetActive(true);
 
-            butAa.SetActive(true);
-            butAd.SetActive(true);
+            upload_button.SetActive(true);
+            delete_button.SetActive(true);
 
-            containC.SetActive(false);
-            butAs.SetActive(false);
+            empty_text.SetActive(false);
+            save_button.SetActive(false);
 
             // The save name is followed by the mode-dependent label read in Awake.
-            containA.GetComponent<Text>().text = data.Name + _save_desc;
-            containB.GetComponent<Text>().text = string.Format(ConfManager.Instance.ShowInfos["OnfileDesc"],
+            name_text.GetComponent<Text>().text = data.Name + _save_desc;
+            desc_text.GetComponent<Text>().text = string.Format(ConfManager.Instance.ShowInfos["OnfileDesc"],
                 data.Count, data.Impact, data.Power
             );
 
-            button = butAa.GetComponent<Button>();
+            button = upload_button.GetComponent<Button>();
             button.onClick.RemoveAllListeners();
             button.onClick.AddListener(() => {
                 HandleUpload(data);
             });
 
-            button = butAd.GetComponent<Button>();
+            button = delete_button.GetComponent<Button>();
             button.onClick.RemoveAllListeners();
             button.onClick.AddListener(() => {
                 // The handler gets data from this row, so it deletes the record that the row
