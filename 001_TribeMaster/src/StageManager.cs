@@ -369,8 +369,8 @@ public class StageManager : MonoBehaviour
         // The ordeal id is used directly as a key in the conf tables. Each must and advice entry
         // is a tech id that is resolved to its field to get the field name.
         OrdealItem ordeal_item = cm.OrdealItem2s[info];
-        string old_t = cm.ShowInfos["OrdealMust"];
-        string new_t = cm.ShowInfos["OrdealAdvice"];
+        string must_t = cm.ShowInfos["OrdealMust"];
+        string advice_t = cm.ShowInfos["OrdealAdvice"];
         // The notice reads as the description, then one line per required tech, then one line per
         // advised tech. Each line is the template formatted with {0} as the field name and {1} as
         // the tech name. With two musts and one advice, that gives the description plus three
@@ -381,14 +381,14 @@ public class StageManager : MonoBehaviour
             field_tech = cm.FieldTech1s[x];
             field_item = cm.FieldItems[field_tech.field];
             builder.Append("\n");
-            builder.Append(string.Format(old_t, field_item.name, field_tech.name));
+            builder.Append(string.Format(must_t, field_item.name, field_tech.name));
         }
         foreach (int x in ordeal_item.advices)
         {
             field_tech = cm.FieldTech1s[x];
             field_item = cm.FieldItems[field_tech.field];
             builder.Append("\n");
-            builder.Append(string.Format(new_t, field_item.name, field_tech.name));
+            builder.Append(string.Format(advice_t, field_item.name, field_tech.name));
         }
 
         // The notice is shown before its title and content are set.
