@@ -47,8 +47,8 @@ public class PolicyControl : GuideControl
         _image_dict.Clear();
 
         // The direction row is always the first child. It is a fixed row, not a pooled prefab,
-        // which is why ShowDirt uses transform.GetChild.
-        ShowDirt(index, ref height);
+        // which is why ShowDirect uses transform.GetChild.
+        ShowDirect(index, ref height);
         index++;
 
         ConfManager conf = ConfManager.Instance;
@@ -69,7 +69,7 @@ public class PolicyControl : GuideControl
     }
 
     /// 方向显示
-    private void ShowDirt(int index, ref float height)
+    private void ShowDirect(int index, ref float height)
     {
         ConfManager conf = ConfManager.Instance;
         TribeInfo info = StageManager.Instance.TribeInfo;
