@@ -18,7 +18,7 @@ public class ResetControl : FormControl
     public void OnResetClick()
     {
         Close();
-        StageManager.Instance.HandleReopen(0);
+        StageManager.Instance.HandleReopen((int)AdvertType.None);
     }
 
     // 广告重开
@@ -40,7 +40,7 @@ public class ResetControl : FormControl
         base.OnShow();
         PromptText.gameObject.SetActive(false);
         // What each reopen gives: the plain one and the one after a rewarded ad.
-        ContentText.text = GetDesc(0);
+        ContentText.text = GetDesc((int)AdvertType.None);
         AdvertText.text = GetDesc((int)AdvertType.Reward);
     }
 

@@ -130,7 +130,7 @@ public class StartManager : MonoBehaviour {
         }
         // Reached both when there is no save and after a logged load failure, so a corrupt save
         // silently starts a fresh game.
-        GameControl.Instance.ChangeView(GameView.Create,0);
+        GameControl.Instance.ChangeView(GameView.Create,(int)AdvertType.None);
     }
 
     private void StartStory() {
