@@ -24,21 +24,21 @@ public class ListControl : MonoBehaviour
 
     public Transform GetChild(int index, string prefab)
     {
-        Transform tor = null;
+        Transform trans = null;
         // A new row always goes at the end, so indexes must be requested in order without gaps.
         if (index >= gameObject.transform.childCount)
         {
             GameObject go_pre = Resources.Load(prefab) as GameObject;
             GameObject go_child = Instantiate(go_pre);
-            tor = go_child.transform;
-            tor.SetParent(gameObject.transform);
-            tor.localScale = new Vector3(1f, 1f, 1f);
+            trans = go_child.transform;
+            trans.SetParent(gameObject.transform);
+            trans.localScale = new Vector3(1f, 1f, 1f);
         }
         else
         {
-            tor = gameObject.transform.GetChild(index);
+            trans = gameObject.transform.GetChild(index);
         }
-        return tor;
+        return trans;
     }
 
     /// <summary>
