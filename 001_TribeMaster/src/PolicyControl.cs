@@ -160,7 +160,7 @@ public class PolicyControl : GuideControl
     }
 
     /// 选项点击
-    private void OnOptClick(int id, PolicyOpt conf, Text text, Image button)
+    private void OnOptClick(int id, PolicyOpt conf, Text text, Image button_image)
     {
         // Every option in the row goes back to the normal colour first, so only the clicked one
         // ends up highlighted.
@@ -173,7 +173,7 @@ public class PolicyControl : GuideControl
         info.PolicyInfo.SetPolicy(id, conf.opt);
 
         text.text = conf.desc;
-        button.color = ChooseColor;
+        button_image.color = ChooseColor;
     }
 
     /* 回调方法 */
