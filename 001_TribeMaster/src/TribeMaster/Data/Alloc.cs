@@ -217,7 +217,7 @@ namespace TribeMaster.Data
             {
                 // A loaded field that is missing from FieldItems throws KeyNotFoundException here.
                 item = manager.FieldItems[data.Field];
-                breaked = data.Field + 1100;
+                breaked = data.Field + EffectConst.FieldToFigure;
                 result = data.Count > item.awake_limit ? item.awake_limit : data.Count;
                 point = item.GetEffect(breaked) * grow_ratio * result / 100.0f;
                 data.Point += point * _tribe_info.GetDirectAdd(item.id);

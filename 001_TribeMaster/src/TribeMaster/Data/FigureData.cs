@@ -474,7 +474,7 @@ namespace TribeMaster.Data {
             }
 
             //获取增速属性
-            int fieldx = field + 10200;
+            int fieldx = field + Conf.EffectConst.FieldToStudyDR;
             float variation = _tribe_info.GetEffect(fieldx);
             count *= (1 + variation / 100);
 
@@ -553,7 +553,7 @@ namespace TribeMaster.Data {
                 {
                     count = limit_count;
                 }
-                fieldx = pData.Key + 10200;
+                fieldx = pData.Key + Conf.EffectConst.FieldToStudyDR;
                 variation = _tribe_info.GetEffect(fieldx);
 
                 if(_point_dict.ContainsKey(pData.Key))

@@ -374,8 +374,8 @@ namespace TribeMaster.Data
 			int eft_key = 1001;
 			float speed = conf.GetEffect(eft_key);
 			if (speed == 0) { return speed; }
-			int rtio_key = eft_key + 10000;
-			float ratio = 1 + GetEffect(field, rtio_key) / 100f;
+			int ratio_key = eft_key + EffectConst.ValueToRate;
+			float ratio = 1 + GetEffect(field, ratio_key) / 100f;
 			// The ratio is floored at 0, so penalties beyond -100 percent give zero speed, never
 			// negative.
 			if (ratio < 0) { ratio = 0; }
@@ -514,7 +514,7 @@ namespace TribeMaster.Data
 			int count, limit_val;
 			float result = 0;
 			float ratio, value;
-			int ratio_key = key + 10000;
+			int ratio_key = key + EffectConst.ValueToRate;
 			foreach (FieldItem conf in ConfManager.Instance.FieldItems.Values) {
 				value = conf.GetEffect(key);
 				if (value == 0) { continue; }
