@@ -423,35 +423,35 @@ namespace TribeMaster.Data
 
 		public int GetTechExpend(FieldTech conf)
 		{
-			int reward = (int)GameControl.Instance.GameMode;
+			int mode = (int)GameControl.Instance.GameMode;
 			ConfManager manager = ConfManager.Instance;
 			// Game modes missing from ModeItems use the unscaled config value.
-			if (!manager.ModeItems.ContainsKey(reward)) {
+			if (!manager.ModeItems.ContainsKey(mode)) {
 				return conf.expend;
 			} else {
-				return conf.expend * manager.ModeItems[reward].tech_ratio;
+				return conf.expend * manager.ModeItems[mode].tech_ratio;
 			}
 		}
 
 		public int GetFigureExpend(FieldItem conf)
 		{
-			int reward = (int)GameControl.Instance.GameMode;
+			int mode = (int)GameControl.Instance.GameMode;
 			ConfManager manager = ConfManager.Instance;
-			if (!manager.ModeItems.ContainsKey(reward)) {
+			if (!manager.ModeItems.ContainsKey(mode)) {
 				return conf.figure;
 			} else {
-				return conf.figure * manager.ModeItems[reward].figure_ratio;
+				return conf.figure * manager.ModeItems[mode].figure_ratio;
 			}
 		}
 
 		public float GetWorkLimit(float ratio)
 		{
-			int reward = (int)GameControl.Instance.GameMode;
+			int mode = (int)GameControl.Instance.GameMode;
 			ConfManager manager = ConfManager.Instance;
-			if (!manager.ModeItems.ContainsKey(reward)) {
+			if (!manager.ModeItems.ContainsKey(mode)) {
 				return ratio;
 			} else {
-				return manager.ModeItems[reward].work_limit * ratio;
+				return manager.ModeItems[mode].work_limit * ratio;
 			}
 		}
 
@@ -563,20 +563,20 @@ namespace TribeMaster.Data
 			ConfManager manager = ConfManager.Instance;
 			int year = _time_manager.CurrentYear;
 			int rand, age, male, female;
-			List<BornRand> xies = manager.BornRands[born_id];
+			List<BornRand> born_rands = manager.BornRands[born_id];
 			int i = 0;
 			while (i < member_count) {
 				rand = manager.Random(0, 100);
-				foreach (BornRand xie in xies) {
-					if (rand < xie.weight) {
-						if (manager.Random(0, 100) < xie.male) { male = 1; female = 0; }
+				foreach (BornRand born_rand in born_rands) {
+					if (rand < born_rand.weight) {
+						if (manager.Random(0, 100) < born_rand.male) { male = 1; female = 0; }
 						else { male = 0; female = 1; }
-						age = manager.Random(xie.down_age, xie.up_age + 1);
+						age = manager.Random(born_rand.down_age, born_rand.up_age + 1);
 						_member_info.UpdMember(year - age, male, female);
 						i++;
 						break;
 					} else {
-						rand -= xie.weight;
+						rand -= born_rand.weight;
 					}
 				}
 			}
