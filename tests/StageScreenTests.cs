@@ -200,7 +200,7 @@ public class StageScreenTests
         // The chief studies the next skill of his field: days left are the points missing over the daily speed.
         FigureData chief = tribe.FigureInfo.FigureDict.Values.First(f => f.Type == 1);
         FigureInfo figures = tribe.FigureInfo;
-        FieldTech next = figures.GetStudyTect(chief.Fieldt);
+        FieldTech next = figures.GetStudyTech(chief.Fieldt);
         float speed = figures.GetStudySpeed(chief.Fieldt), point = figures.GetStudyPoint(chief.Fieldt);
         int expend = tribe.GetTechExpend(next);
         stage.ActionControl.OnStudyClick();

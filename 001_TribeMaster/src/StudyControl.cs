@@ -50,7 +50,7 @@ public class StudyControl : FormControl {
         foreach(var item in ConfManager.Instance.FieldItems.Values) { 
             float speed = figure_info.GetStudySpeed(item.id);
             float point = figure_info.GetStudyPoint(item.id);
-            var tech_conf = figure_info.GetStudyTect(item.id);
+            var tech_conf = figure_info.GetStudyTech(item.id);
             // Skipping zero speed also guards the division in ShowItem.
             if(speed == 0 || tech_conf == null) {
                 continue;

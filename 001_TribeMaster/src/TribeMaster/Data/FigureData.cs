@@ -370,7 +370,6 @@ namespace TribeMaster.Data {
             // Birth is derived from age: age 20 in year 100 gives birth 80. A negative Sex or an
             // empty Name is filled in randomly.
             int birth = _tribe_info.TimeManager.CurrentYear - figure.Age;
-            Conf.ConfManager conf = Conf.ConfManager.Instance;
             int sex = figure.Sex;
             if (sex < 0)
             {
@@ -383,9 +382,7 @@ namespace TribeMaster.Data {
                 name = RandomName();
             }
 
-            FigureData result = AddFigure(birth, sex, name, figure.Type, figure.Fieldt, figure.Fieldv);
-
-            return result;
+            return AddFigure(birth, sex, name, figure.Type, figure.Fieldt, figure.Fieldv);
         }
 
         //增加人物
@@ -482,7 +479,7 @@ namespace TribeMaster.Data {
         }
 
         //获取研究科技
-        public Conf.FieldTech GetStudyTect(int field)
+        public Conf.FieldTech GetStudyTech(int field)
         {
             Conf.ConfManager conf = Conf.ConfManager.Instance;
             TechInfo tech_info = _tribe_info.TechInfo;
