@@ -77,10 +77,10 @@ public class EventPanelTests
         Assert.Equal(ConfManager.Instance.ShowInfos["OfferError3"], offer.PromptText.text);
         Assert.Equal("0", offer.SurplusText.text);
 
-        int before = tribe.TempInfo.TempDict.Count;
+        int before = tribe.TempInfo.TempList.Count;
         offer.OnConfirmClick();
         Assert.False(stage.PopupControl.gameObject.activeSelf);
-        var added = tribe.TempInfo.TempDict.Skip(before).ToList();
+        var added = tribe.TempInfo.TempList.Skip(before).ToList();
         Assert.Equal(2, added.Count);
         Assert.All(added, t => Assert.Equal(tribe.TimeManager.GetSurplusDay(), t.Days));
     }

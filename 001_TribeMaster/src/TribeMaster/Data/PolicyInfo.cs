@@ -40,7 +40,6 @@ namespace TribeMaster.Data
         {
             float value = 0;
             PolicyOpt conf;
-            ConfManager ConfMgr = ConfManager.Instance;
             foreach (var item in _policy_dict) {
                 // Indexes config without checks, so a saved id or option absent from PolicyOpts
                 // throws.

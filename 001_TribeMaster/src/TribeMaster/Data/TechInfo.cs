@@ -187,7 +187,7 @@ namespace TribeMaster.Data{
 		public TempInfo(TribeInfo tribe):base(tribe){
 			_temp_list = new List<TempData>();
 		}
-		public List<TempData> TempDict{
+		public List<TempData> TempList{
 			get{
 				return _temp_list;
 			}
@@ -204,7 +204,6 @@ namespace TribeMaster.Data{
 		}
 		public float GetEffect(int key){
 			float effect = 0;
-			ConfManager manager = ConfManager.Instance;
 			foreach(TempData data in _temp_list){
 				if(data.EffectKey == key){
 					effect += data.EffectNum;
@@ -214,7 +213,6 @@ namespace TribeMaster.Data{
 		}
 		public float GetEffect(int field, int key){
 			float effect = 0;
-			ConfManager manager = ConfManager.Instance;
 			foreach(TempData data in _temp_list){
 				if(data.EffectKey == key){
 					// A negative field marks an effect that applies to every field.
