@@ -40,14 +40,14 @@ namespace TribeMaster.Data
         public int BornLimit
         {
             get {
-                int count = 0;
+                int age = 0;
                 int limit = (int)_tribe_info.GetEffect(11);
                 int year = _tribe_info.TimeManager.CurrentYear;
                 SectionAge conf = ConfManager.Instance.SectionAges[2];
                 foreach (var data in _member_dict.Values) {
                     // Age is the current year minus the birth year, and both bounds are inclusive.
-                    count = year - data.Birth;
-                    if (conf.down_limit <= count && conf.up_limit >= count) {
+                    age = year - data.Birth;
+                    if (conf.down_limit <= age && conf.up_limit >= age) {
                         limit += data.FemaleCount;
                     }
                 }
@@ -85,12 +85,12 @@ namespace TribeMaster.Data
 
         public int GetCount(int down_age, int up_age)
         {
-            int count = 0;
+            int age = 0;
             int total = 0;
             int year = _tribe_info.TimeManager.CurrentYear;
             foreach (var data in _member_dict.Values) {
-                count = year - data.Birth;
-                if (down_age <= count && up_age >= count) {
+                age = year - data.Birth;
+                if (down_age <= age && up_age >= age) {
                     total += data.TotalCount;
                 }
             }
@@ -102,12 +102,12 @@ namespace TribeMaster.Data
         /// </summary>
         public int GetCount(SectionAge conf, ref int male, ref int female)
         {
-            int count = 0;
+            int age = 0;
             int total = 0;
             int year = _tribe_info.TimeManager.CurrentYear;
             foreach (var data in _member_dict.Values) {
-                count = year - data.Birth;
-                if (conf.down_limit <= count && conf.up_limit >= count) {
+                age = year - data.Birth;
+                if (conf.down_limit <= age && conf.up_limit >= age) {
                     total += data.TotalCount;
                     male += data.MaleCount;
                     female += data.FemaleCount;
