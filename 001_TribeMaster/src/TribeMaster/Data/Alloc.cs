@@ -208,7 +208,7 @@ namespace TribeMaster.Data
             FieldItem item;
             FigureData figure;
             float point;
-            int temp, result, breaked;
+            int expend, workers, break_key;
             ConfManager manager = ConfManager.Instance;
             // Example gain: effect 50, grow_ratio 0.2, and 12 workers with awake_limit 10 give 50
             // × 1.2 × 10 / 100 = 6 points before the direct-add multiplier.
@@ -217,21 +217,21 @@ namespace TribeMaster.Data
             {
                 // A loaded field that is missing from FieldItems throws KeyNotFoundException here.
                 item = manager.FieldItems[data.Field];
-                breaked = data.Field + EffectConst.FieldToFigure;
-                result = data.Count > item.awake_limit ? item.awake_limit : data.Count;
-                point = item.GetEffect(breaked) * grow_ratio * result / 100.0f;
+                break_key = data.Field + EffectConst.FieldToFigure;
+                workers = data.Count > item.awake_limit ? item.awake_limit : data.Count;
+                point = item.GetEffect(break_key) * grow_ratio * workers / 100.0f;
                 data.Point += point * _tribe_info.GetDirectAdd(item.id);
-                temp = _tribe_info.GetFigureExpend(item);
+                expend = _tribe_info.GetFigureExpend(item);
                 // At most one figure is created per field per day, and the excess points carry
                 // over. If CreateFigure returns null, the points are kept and the check repeats
                 // the next day.
-                if (data.Point >= temp)
+                if (data.Point >= expend)
                 {
                     figure = _tribe_info.CreateFigure(data.Field);
                     if (figure != null)
                     {
                         this.DoNotifyEvent<int>(OnFigureBreak, figure.ID);
-                        data.Point -= temp;
+                        data.Point -= expend;
                     }
                 }
             }

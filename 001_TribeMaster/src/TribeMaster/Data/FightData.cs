@@ -255,19 +255,19 @@ namespace TribeMaster.Data {
 
                     // Loss percentages are rolled inclusive of the upper bound, hence the +1; a
                     // count of 50 at 12 percent loses 6 by integer division.
-                    int attack_catch = conf.Random(pCalc.down_lossa, pCalc.up_lossa+1);
-                    int defense_catch = conf.Random(pCalc.down_lossd, pCalc.up_lossd+1);
+                    int attack_loss = conf.Random(pCalc.down_lossa, pCalc.up_lossa+1);
+                    int defense_loss = conf.Random(pCalc.down_lossd, pCalc.up_lossd+1);
                     //进攻部队
                     foreach (FightPack pPack in attack_list)
                     {
-                        pPack.Loss = pPack.Count * attack_catch / 100;
+                        pPack.Loss = pPack.Count * attack_loss / 100;
 
                         old_attack_left = old_attack_left + pPack.Left;
                     }
                     //防守部队
                     foreach (FightPack pPack in defense_list)
                     {
-                        pPack.Loss = pPack.Count * defense_catch / 100;
+                        pPack.Loss = pPack.Count * defense_loss / 100;
 
                         old_defense_left += pPack.Left;
                     }
@@ -277,10 +277,10 @@ namespace TribeMaster.Data {
                         // On an attack win, the defenders' remaining soldiers are split evenly
                         // among the attacking units, with any remainder dropped, and each defender
                         // gains minus its remaining soldiers.
-                        int attack_rd = old_defense_left / attack_list.Count;
+                        int attack_gain = old_defense_left / attack_list.Count;
                         foreach (FightPack pPack in attack_list)
                         {
-                            pPack.Gain = attack_rd;
+                            pPack.Gain = attack_gain;
                         }
 
                         foreach (FightPack pPack in defense_list)
