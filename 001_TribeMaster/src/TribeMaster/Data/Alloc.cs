@@ -86,7 +86,7 @@ namespace TribeMaster.Data
         /// </summary>
         public override Hashtable Pack()
         {
-            Hashtable table = new Hashtable()
+            return new Hashtable()
             {
                 {"field", _field},
                 {"open", _open},
@@ -94,7 +94,6 @@ namespace TribeMaster.Data
                 {"point", _point},
                 {"notify", _notify},
             };
-            return table;
         }
     }
 

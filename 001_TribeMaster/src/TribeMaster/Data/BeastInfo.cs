@@ -183,14 +183,12 @@ namespace TribeMaster.Data
         /// </summary>
         public override System.Collections.Hashtable Pack()
         {
-            System.Collections.Hashtable table = new System.Collections.Hashtable()
+            return new System.Collections.Hashtable()
             {
                 { "occurs", Base.HashCodeTool.Encode(_occur_set) },
                 { "deaths", Base.HashCodeTool.Encode(_death_set) },
                 { "expels", Base.HashCodeTool.Encode(_expel_set) }
             };
-
-            return table;
         }
     }
 }

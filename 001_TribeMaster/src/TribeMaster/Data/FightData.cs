@@ -118,12 +118,10 @@ namespace TribeMaster.Data {
 
         public override System.Collections.Hashtable Pack()
         {
-            System.Collections.Hashtable table = new System.Collections.Hashtable()
+            return new System.Collections.Hashtable()
             {
                 { "records", Base.HashCodeTool.Encode(_record_dict)}
             };
-
-            return table;
         }
     }
 
@@ -390,14 +388,12 @@ namespace TribeMaster.Data {
 
         public override System.Collections.Hashtable Pack()
         {
-            System.Collections.Hashtable table = new System.Collections.Hashtable()
+            return new System.Collections.Hashtable()
             {
                 { "win", _win_data.Pack()},
                 { "fail", _fail_data.Pack()},
                 { "draw", _draw_data.Pack()},
             };
-
-            return table;
         }
     }
 }

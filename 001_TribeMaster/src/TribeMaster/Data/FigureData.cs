@@ -162,7 +162,7 @@ namespace TribeMaster.Data {
 
 		public override System.Collections.Hashtable Pack()
         {
-			System.Collections.Hashtable table = new System.Collections.Hashtable()
+			return new System.Collections.Hashtable()
 			{
 				{"id", _id},
 				{"sex", _sex},
@@ -176,8 +176,6 @@ namespace TribeMaster.Data {
                 { "childs", Base.HashCodeTool.Encode(_childs)}
 				
 			};
-
-			return table;
 		}
 	}
 
