@@ -97,7 +97,7 @@ namespace TribeMaster.Data {
         //是否是酋长
         public bool IsChief()
         {
-            return 1 == _type;
+            return (int)FigureKind.Chief == _type;
         }
 
         //领域值改变
@@ -282,7 +282,7 @@ namespace TribeMaster.Data {
         {
             // Returns the first chief found; dictionary order decides which one when there are
             // several.
-            int ident = 1;  //酋长类型
+            int ident = (int)FigureKind.Chief;  //酋长类型
             foreach (FigureData oData in _figure_dict.Values)
             {
                 if (oData.Type == ident)

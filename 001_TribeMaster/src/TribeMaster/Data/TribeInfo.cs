@@ -217,10 +217,10 @@ namespace TribeMaster.Data
 			// second argument to AddFigure is 0 for male and 1 for female.
 			if (md.MaleCount > 0) {
 				md.UpdCount(-1, 0);
-				data = _figure_info.AddFigure(age, 0, 5, field, awake);
+				data = _figure_info.AddFigure(age, 0, (int)FigureKind.People, field, awake);
 			} else {
 				md.UpdCount(0, -1);
-				data = _figure_info.AddFigure(age, 1, 5, field, awake);
+				data = _figure_info.AddFigure(age, 1, (int)FigureKind.People, field, awake);
 			}
 			// Power counts only members of SectionAges[2], not figures, so moving someone into a
 			// figure can lower power.
@@ -635,11 +635,11 @@ namespace TribeMaster.Data
 			_physic.Value = data.Conf.physic;
 			_wisdom.Value = data.Conf.wisdom;
 			AchievManager amanager = GameControl.Instance.AchievManager;
-			_fortune.Change((int)amanager.GetEffect(1));
-			_cimpact.Change(amanager.GetEffect(15));
-			_repute.Change(amanager.GetEffect(3));
-			_physic.Change(amanager.GetEffect(4));
-			_wisdom.Change(amanager.GetEffect(5));
+			_fortune.Change((int)amanager.GetEffect((int)EffectType.Fortune));
+			_cimpact.Change(amanager.GetEffect((int)EffectType.Cimpact));
+			_repute.Change(amanager.GetEffect((int)EffectType.Repute));
+			_physic.Change(amanager.GetEffect((int)EffectType.Physic));
+			_wisdom.Change(amanager.GetEffect((int)EffectType.Wisdom));
 			CustomManager cmanager = GameControl.Instance.CustomManager;
 			foreach (var item in cmanager.FixedNames) {
 				if (item.Name != data.Name) { continue; }
