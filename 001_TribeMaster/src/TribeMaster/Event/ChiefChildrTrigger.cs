@@ -24,7 +24,7 @@ namespace TribeMaster.Event {
       ConfManager confMgr = ConfManager.Instance;
       int talent = RandomTalent(chief, field);
       FigureData child = _tribe_info.FigureInfo.AddFigure(_tribe_info.TimeManager.CurrentYear,
-          confMgr.RandPeopleSex(1), 4, field.child, talent);
+          confMgr.RandPeopleSex(1), (int)FigureKind.Child, field.child, talent);
       chief.AddChild(child.ID);
       // The chief takes the parent slot matching their sex. The other slot is -1.
       if (chief.Sex == 0) {

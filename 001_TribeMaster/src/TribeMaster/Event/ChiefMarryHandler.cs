@@ -31,9 +31,9 @@ namespace TribeMaster.Event
         }
         private void OnChosenClick()
         {
-            // Figures of kind 3 are the ones listed in the record; with none chosen the event just
+            // The wives are the ones listed in the record; with none chosen the event just
             // closes with no record.
-            List<FigureData> list = _tribe_info.FigureInfo.GetFigures(3);
+            List<FigureData> list = _tribe_info.FigureInfo.GetFigures((int)FigureKind.Wife);
             if (list.Count == 0)
             {
                 OnClick();

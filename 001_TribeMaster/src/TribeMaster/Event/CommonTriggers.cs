@@ -49,7 +49,7 @@ namespace TribeMaster.Event {
         protected override void OnWork() {
             // Needs a running ordeal with ending_type 3; without an ordeal nothing is raised.
             var start_ordeal = _tribe_info.OrdealInfo.GetStartOrdeal();
-            if (start_ordeal == null || start_ordeal.ending_type != 3) {
+            if (start_ordeal == null || start_ordeal.ending_type != (int)EndingType.Flood) {
                 return;
             }
             var e = _event_manager.AllocEvent();
@@ -67,7 +67,7 @@ namespace TribeMaster.Event {
         protected override void OnWork() {
             // Needs a running ordeal with ending_type 4; without an ordeal nothing is raised.
             var start_ordeal = _tribe_info.OrdealInfo.GetStartOrdeal();
-            if (start_ordeal == null || start_ordeal.ending_type != 4) {
+            if (start_ordeal == null || start_ordeal.ending_type != (int)EndingType.Alien) {
                 return;
             }
             var e = _event_manager.AllocEvent();

@@ -23,7 +23,7 @@ namespace TribeMaster.Event {
             // With no ordeal running this trigger may still fire; a running ordeal blocks it
             // unless its death_type is 3.
             var start_ordeal = _tribe_info.OrdealInfo.GetStartOrdeal();
-            if (start_ordeal != null && start_ordeal.death_type != 3) {
+            if (start_ordeal != null && start_ordeal.death_type != (int)OrdealDeathType.COLD) {
                 return;
             }
             var conf = ConfManager.Instance;
@@ -102,7 +102,7 @@ namespace TribeMaster.Event {
                 return;
             }
             var start_ordeal = _tribe_info.OrdealInfo.GetStartOrdeal();
-            if (start_ordeal != null && start_ordeal.death_type != 4) {
+            if (start_ordeal != null && start_ordeal.death_type != (int)OrdealDeathType.PLAGUE) {
                 return;
             }
             var conf = ConfManager.Instance;
@@ -172,7 +172,7 @@ namespace TribeMaster.Event {
                 return;
             }
             var start_ordeal = _tribe_info.OrdealInfo.GetStartOrdeal();
-            if (start_ordeal != null && start_ordeal.death_type != 5) {
+            if (start_ordeal != null && start_ordeal.death_type != (int)OrdealDeathType.BEAST) {
                 return;
             }
             var conf = ConfManager.Instance;

@@ -21,7 +21,7 @@ namespace TribeMaster.Event {
       foreach (FigureData figure in _tribe_info.FigureInfo.FigureDict.Values) {
         // The age must be strictly greater than the limit. At age_limit itself the figure
         // survives.
-        if (year - figure.Birth > conf.age_limit && figure.Type != 1) { // 检查寿数
+        if (year - figure.Birth > conf.age_limit && figure.Type != (int)FigureKind.Chief) { // 检查寿数
           var evt = _event_manager.AllocEvent();
           evt._name = "FigureDeath";
           evt._args["id"] = figure.ID;

@@ -70,7 +70,7 @@ namespace TribeMaster.Event
 
             if(kind > 0)
             {   // 看广告
-                GameControl.Instance.AchievManager.AddStat(2, 1);
+                GameControl.Instance.AchievManager.AddStat(Stat.Offer, 1);
             }
 
             HandleBack(back);

@@ -41,7 +41,7 @@ namespace TribeMaster.Event
         {
             OrdealItem conf = _tribe_info.OrdealInfo.GetStartOrdeal();
             // Ending type 4 marks the alien trial.
-            if ((conf == null) || (conf.ending_type != 4))
+            if ((conf == null) || (conf.ending_type != (int)EndingType.Alien))
             {
                 return 0;
             }
@@ -90,7 +90,7 @@ namespace TribeMaster.Event
         protected void OnFightClick()
         {
             OrdealItem conf = _tribe_info.OrdealInfo.GetStartOrdeal();
-            if ((conf == null) || (conf.ending_type != 4))
+            if ((conf == null) || (conf.ending_type != (int)EndingType.Alien))
             {
                 OnClick();
                 return;

@@ -40,7 +40,7 @@ namespace TribeMaster.Event
             OrdealItem conf = _tribe_info.OrdealInfo.GetStartOrdeal();
             // Only ordeals with ending type 3 are flood trials; anything else just closes the
             // event without a verdict.
-            if ((conf == null) || (conf.ending_type != 3))
+            if ((conf == null) || (conf.ending_type != (int)EndingType.Flood))
             {
                 OnClick();
                 return;

@@ -152,7 +152,7 @@ namespace TribeMaster.Event
 			// which counts as a success.
 			if(GameControl.Instance.ActiveManager.IsActive(ActiveType.Advert))
 			{
-				AdsCallback(4, handle, attack_data);
+				AdsCallback((int)AdvertType.Reward, handle, attack_data);
 			}
 			else
 			{
@@ -177,7 +177,7 @@ namespace TribeMaster.Event
 		{
 			// Kind 1 from the ad callback is treated as a failed view: only the error prompt is
 			// shown and no outcome is applied.
-			if(kind == 1)
+			if(kind == (int)AdvertType.FAIL)
 			{
 				_popup_control.SetPrompt(Conf.ConfManager.Instance.ShowInfos["OfferError2"]);
 				return;

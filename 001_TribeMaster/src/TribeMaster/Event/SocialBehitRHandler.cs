@@ -55,8 +55,8 @@ namespace TribeMaster.Event
 			HandleBack (back_conf, data);
 			data.Count -= count;
 
-			// Stat 4 is shared with the agree path of SocialFightRHandler.
-			GameControl.Instance.AchievManager.AddStat (4, 1);
+			// Stat.Fight is shared with the agree path of SocialFightRHandler.
+			GameControl.Instance.AchievManager.AddStat (Stat.Fight, 1);
 
 			_tribe_info.AppendRecord (string.Format (back_conf.record1, _tribe_info.Name.Value, data.Name), false);
 			_notice_control.Show (OnClick);

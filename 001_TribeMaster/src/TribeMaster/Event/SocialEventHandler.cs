@@ -77,7 +77,7 @@ namespace TribeMaster.Event
             {
                 List<FigureData> list = new List<FigureData>();
                 // Only existing figures of kind 5 whose field is social can be offered.
-                foreach (FigureData data in _tribe_info.FigureInfo.GetFigures(5))
+                foreach (FigureData data in _tribe_info.FigureInfo.GetFigures((int)FigureKind.People))
                 {
                     if (conf.FieldItems[data.Fieldt].social > 0)
                         list.Add(data);
@@ -96,7 +96,7 @@ namespace TribeMaster.Event
             // random1.age, and talent falls in down_talent..up_talent.
             FigureData figure_adv = _tribe_info.FigureInfo.AddFigure(
                 _tribe_info.TimeManager.CurrentYear - random1.age, conf.RandPeopleSex(2),
-                5, random2.field, (float)conf.Random(random3.down_talent, random3.up_talent+1));
+                (int)FigureKind.People, random2.field, (float)conf.Random(random3.down_talent, random3.up_talent+1));
             return figure_adv;
         }
 

@@ -67,7 +67,7 @@ namespace TribeMaster.Event
 				return;
 			}
 
-			GameControl.Instance.AchievManager.AddStat (4, 1);
+			GameControl.Instance.AchievManager.AddStat (Stat.Fight, 1);
 
 			HandleBack (back_conf);
 			// The relation change goes in opposite directions: the attacker loses what the

@@ -14,7 +14,7 @@ namespace TribeMaster.Event
         {
             TribeMaster.Conf.ConfManager conf_manager = TribeMaster.Conf.ConfManager.Instance;
             TribeMaster.Conf.OrdealItem ordeal = _tribe_info.OrdealInfo.GetStartOrdeal();
-            if (ordeal == null || ordeal.ending_type != 3)
+            if (ordeal == null || ordeal.ending_type != (int)EndingType.Flood)
             {
                 return;
             }

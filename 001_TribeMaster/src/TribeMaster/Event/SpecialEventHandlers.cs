@@ -67,7 +67,7 @@ namespace TribeMaster.Event
             // 4 is passed so the callback does not take the kind-1 refusal path.
             if (GameControl.Instance.ActiveManager.IsActive(ActiveType.Advert))
             {
-                AdsCallback(4, handle, conf);
+                AdsCallback((int)AdvertType.Reward, handle, conf);
             }
             else {
                 // If no rewarded ad is ready, the offer popup stays open with a prompt so the
@@ -111,7 +111,7 @@ namespace TribeMaster.Event
         {
             // Kind 1 is the only ad type refused here. Every other kind, including the 4 passed in
             // OnOfferClick, applies the handle-2 outcome.
-            if (kind == 1)
+            if (kind == (int)AdvertType.FAIL)
             {
                 _popup_control.SetPrompt(ConfManager.Instance.ShowInfos["OfferError2"]);
                 return;
