@@ -24,9 +24,9 @@ namespace TribeMaster.Event
 			}
 			ConfManager conf_manager = ConfManager.Instance;
 			// 生育率
-			TribePhysic tribe_physic1 = conf_manager.GetTribePhysic(_tribe_info.Physic.Intv);
+			TribePhysic tribe_physic = conf_manager.GetTribePhysic(_tribe_info.Physic.Intv);
 			// born_rate acts as a percentage against the 0..100 roll.
-			if(tribe_physic1.born_rate <= conf_manager.Random(0, 100)) {
+			if(tribe_physic.born_rate <= conf_manager.Random(0, 100)) {
 				return;
 			}
 			// 生育量

@@ -6,15 +6,15 @@ using TribeMaster.Data;
 namespace TribeMaster.Event
 {
     public class ChiefInheritHandler:CommonHandler{
-        private InheritControl _inherit_conotrol;
-        public ChiefInheritHandler(TribeInfo tribe, PopupControl control, IEventManager manager, InheritControl inherit_conotrol) : 
+        private InheritControl _inherit_control;
+        public ChiefInheritHandler(TribeInfo tribe, PopupControl control, IEventManager manager, InheritControl inherit_control) : 
         base(tribe, control, manager){
-            _inherit_conotrol = inherit_conotrol;
+            _inherit_control = inherit_control;
             _popup_info = ConfManager.Instance.PopupInfos["ChiefInherit"];
         }
         protected override void OnHandle(EventInfo info){
             base.OnHandle(info);
-            _popup_control.AddButton(_popup_info.first, ()=>{_inherit_conotrol.Show(OnChoseClick);})
+            _popup_control.AddButton(_popup_info.first, ()=>{_inherit_control.Show(OnChoseClick);})
             .FinishShow();
         }
         protected void OnChoseClick(){

@@ -24,9 +24,9 @@ namespace TribeMaster.Event
 			}
 			ConfManager conf_manager = ConfManager.Instance;
 			// 死亡率
-			TribePhysic tribe_physic1 = conf_manager.GetTribePhysic(_tribe_info.Physic.Intv);
+			TribePhysic tribe_physic = conf_manager.GetTribePhysic(_tribe_info.Physic.Intv);
 			// death_rate acts as a percentage against the 0..100 roll.
-			if(tribe_physic1.death_rate <= conf_manager.Random(0, 100)) {
+			if(tribe_physic.death_rate <= conf_manager.Random(0, 100)) {
 				return;
 			}
 			// 死亡年龄段按顺序尝试: 3, 1, 2

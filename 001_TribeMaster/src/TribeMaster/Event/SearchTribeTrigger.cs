@@ -28,10 +28,10 @@ namespace TribeMaster.Event
             float capacity = _tribe_info.Search.Value;
             // Capacity still unspent. Each find costs tribe_search, which is added to UseSearch on
             // success.
-            float lest_search = capacity - social_info.UseSearch;
-            int goods_search = conf_fortune.tribe_search;
+            float left_search = capacity - social_info.UseSearch;
+            int tribe_search = conf_fortune.tribe_search;
 
-            if (lest_search < goods_search)
+            if (left_search < tribe_search)
                 return;
             int count = 0;
             int total_weight = 0;
@@ -50,7 +50,7 @@ namespace TribeMaster.Event
                 if ((count + 1) * level.least_find <= capacity)
                 {
                     SocialData data = social_info.AddSocial(level.level, RandomRepute(conf_fortune.level));
-                    social_info.UseSearch += goods_search;
+                    social_info.UseSearch += tribe_search;
                     EventInfo info = _event_manager.AllocEvent();
                     info._name = "SearchTribe";
                     info._args["id"] = data.ID;
@@ -76,7 +76,7 @@ namespace TribeMaster.Event
                 if (rand < level.weight)
                 {
                     SocialData data = social_info.AddSocial(level.level, RandomRepute(conf_fortune.level));
-                    social_info.UseSearch += goods_search;
+                    social_info.UseSearch += tribe_search;
                     EventInfo info = _event_manager.AllocEvent();
                     info._name = "SearchTribe";
                     info._args["id"] = data.ID;

@@ -16,7 +16,7 @@ namespace TribeMaster.Event
             string key = "SocialAttack";
             TribeMaster.Conf.ConfManager conf_manager = TribeMaster.Conf.ConfManager.Instance;
             int level = 0;
-            int level0 = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
+            int self_level = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
             foreach (TribeMaster.Data.SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (CanSocial(data, true, true) == false)
@@ -31,7 +31,7 @@ namespace TribeMaster.Event
                 level = conf_manager.GetTribeLevel(data.Count).level;
                 // For example, neighbour level 7, own level 4 and limit 2 give 3 >= 2, so it
                 // attacks. A negative limit also lets smaller neighbours attack.
-                if (level - level0 >= calc.other_limit)
+                if (level - self_level >= calc.other_limit)
                 {
                     HandleData(data, calc);
                     EventInfo info = _event_manager.AllocEvent();

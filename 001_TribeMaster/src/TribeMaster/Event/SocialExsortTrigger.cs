@@ -16,7 +16,7 @@ namespace TribeMaster.Event
             TribeMaster.Conf.SocialCalc calc;
             string key = "SocialExsort";
             TribeMaster.Conf.ConfManager conf_manager = TribeMaster.Conf.ConfManager.Instance;
-            int level0 = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
+            int self_level = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
             foreach (TribeMaster.Data.SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (CanSocial(data, true, false) == false)
@@ -31,7 +31,7 @@ namespace TribeMaster.Event
                 level = conf_manager.GetTribeLevel(data.Count).level;
                 // For example, neighbour level 6, own level 4 and limit 2 give 6 - 4 = 2, which
                 // qualifies.
-                if (level - level0 >= calc.other_limit)
+                if (level - self_level >= calc.other_limit)
                 {
                     int type = RandomAssetType();
                     int id = RandomAssetID(type);

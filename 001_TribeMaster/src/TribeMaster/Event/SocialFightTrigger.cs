@@ -56,26 +56,26 @@ namespace TribeMaster.Event
                     // Applied only once a defender exists, so attackers with no target are left
                     // untouched.
                     HandleData(attack_item, calc);
-                    TribeMaster.Data.SocialData defense_item0 = defense_items[conf_manager.Random(0, defense_items.Count)];
+                    TribeMaster.Data.SocialData defender = defense_items[conf_manager.Random(0, defense_items.Count)];
                     // A defender with relation at or above resort_limit gets the R variant, and no
                     // helper is sought.
-                    if (defense_item0.Relation >= calc.resort_limit)
+                    if (defender.Relation >= calc.resort_limit)
                     {
                         EventInfo info = _event_manager.AllocEvent();
                         info._name = "SocialFightR";
                         info._args["attack_id"] = attack_item.ID;
-                        info._args["defense_id"] = defense_item0.ID;
+                        info._args["defense_id"] = defender.ID;
                         _event_manager.AppendEvent(info);
                     }
                     else
                     {
-                        TribeMaster.Data.SocialData help_item = RandomHelper(calc.id, attack_item, defense_item0);
+                        TribeMaster.Data.SocialData help_item = RandomHelper(calc.id, attack_item, defender);
                         if (help_item == null)
                         {
                             EventInfo info = _event_manager.AllocEvent();
                             info._name = "SocialFight";
                             info._args["attack_id"] = attack_item.ID;
-                            info._args["defense_id"] = defense_item0.ID;
+                            info._args["defense_id"] = defender.ID;
                             _event_manager.AppendEvent(info);
                             
                         }
@@ -84,7 +84,7 @@ namespace TribeMaster.Event
                             EventInfo info = _event_manager.AllocEvent();
                             info._name = "SocialFightH";
                             info._args["attack_id"] = attack_item.ID;
-                            info._args["defense_id"] = defense_item0.ID;
+                            info._args["defense_id"] = defender.ID;
                             info._args["help_id"] = help_item.ID;
                             _event_manager.AppendEvent(info);
                         }

@@ -16,7 +16,7 @@ namespace TribeMaster.Event
             TribeMaster.Conf.SocialCalc calc;
             string key = "SocialGive";
             TribeMaster.Conf.ConfManager conf_manager = TribeMaster.Conf.ConfManager.Instance;
-            int level0 = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
+            int self_level = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
             foreach (TribeMaster.Data.SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (CanSocial(data, true, false) == false)
@@ -31,7 +31,7 @@ namespace TribeMaster.Event
                 level = conf_manager.GetTribeLevel(data.Count).level;
                 // For example, own level 5, neighbour level 2 and limit 3 give 5 - 2 = 3, which
                 // qualifies.
-                if (level0 - level >= calc.other_limit)
+                if (self_level - level >= calc.other_limit)
                 {
                     int type = RandomAssetType();
                     int id = RandomAssetID(type);

@@ -17,7 +17,7 @@ namespace TribeMaster.Event
             string key = "SocialJoin";
             TribeMaster.Conf.ConfManager conf_manager = TribeMaster.Conf.ConfManager.Instance;
             int current_year = _tribe_info.TimeManager.CurrentYear;
-            int level0 = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
+            int self_level = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
             foreach (TribeMaster.Data.SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (CanSocial(data, true, true) == false)
@@ -32,7 +32,7 @@ namespace TribeMaster.Event
                 level = conf_manager.GetTribeLevel(data.Count).level;
                 // For example, own level 6, neighbour level 3 and limit 2 give 3 >= 2, which
                 // qualifies.
-                if (level0 - level >= calc.other_limit)
+                if (self_level - level >= calc.other_limit)
                 {
                     HandleData(data, calc);
                     EventInfo info = _event_manager.AllocEvent();

@@ -16,7 +16,7 @@ namespace TribeMaster.Event
             TribeMaster.Conf.SocialCalc calc;
             string key = "SocialSeekH";
             TribeMaster.Conf.ConfManager conf_manager = TribeMaster.Conf.ConfManager.Instance;
-            int level0 = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
+            int self_level = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
             foreach (TribeMaster.Data.SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (CanSocial(data, true, false) == false)
@@ -36,7 +36,7 @@ namespace TribeMaster.Event
                 // Here the limit is an upper bound. For example, own level 4 with limit 1 accepts
                 // neighbour level 5 but not 6. Whenever the limit is non-negative, any smaller
                 // neighbour qualifies.
-                if (level - level0 <= calc.other_limit)
+                if (level - self_level <= calc.other_limit)
                 {
                     HandleData(data, calc);
                     EventInfo info = _event_manager.AllocEvent();

@@ -16,7 +16,7 @@ namespace TribeMaster.Event
             TribeMaster.Conf.SocialCalc calc;
             string key = "SocialSwap";
             TribeMaster.Conf.ConfManager conf_manager = TribeMaster.Conf.ConfManager.Instance;
-            int level0 = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
+            int self_level = conf_manager.GetTribeLevel(_tribe_info.TotalCount).level;
             foreach (TribeMaster.Data.SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (CanSocial(data, true, false) == false)
@@ -29,7 +29,7 @@ namespace TribeMaster.Event
                     continue;
                 }
                 level = conf_manager.GetTribeLevel(data.Count).level;
-                if (level - level0 >= calc.other_limit)
+                if (level - self_level >= calc.other_limit)
                 {
                     // Both ids come from the same drawn type. The supply side passes false to the
                     // pickers and the obtain side passes true.
