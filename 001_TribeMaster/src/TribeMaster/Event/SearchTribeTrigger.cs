@@ -102,7 +102,7 @@ namespace TribeMaster.Event
         /// <summary>
         /// Repute for the new tribe, or 0 when no RandomTribe1 applies.
         /// </summary>
-        private int RandomRepute(int fortune)
+        private int RandomRepute(int fortune_level)
         {
             RandomTribe1 random = GetRandomTribe1();
             if (random == null)

@@ -29,9 +29,9 @@ namespace TribeMaster.Event
                 int hit_id =  int.Parse(info._args["hit_id"].ToString());
                 SocialData data = _tribe_info.SocialInfo.GetSocial(id);
                 BehitItem conf = ConfManager.Instance.BehitItems[hit_id];
-                string name = ConfManager.Instance.GetTribeLevel(data.Count).name;
+                string level_name = ConfManager.Instance.GetTribeLevel(data.Count).name;
 
-                _tribe_info.AppendRecord(string.Format(_popup_info.record, name, data.Name, conf.name, count),  true);
+                _tribe_info.AppendRecord(string.Format(_popup_info.record, level_name, data.Name, conf.name, count),  true);
 
                 BehitHandle(1, data, count);
                 return false;
@@ -49,9 +49,9 @@ namespace TribeMaster.Event
             int hit_id =  int.Parse(info._args["hit_id"].ToString());
             SocialData data = _tribe_info.SocialInfo.GetSocial(id);
             BehitItem conf = ConfManager.Instance.BehitItems[hit_id];
-            string name = ConfManager.Instance.GetTribeLevel(data.Count).name;
+            string level_name = ConfManager.Instance.GetTribeLevel(data.Count).name;
 
-            _popup_control.SetContent(string.Format(_popup_info.content, name, data.Name, conf.name, count))
+            _popup_control.SetContent(string.Format(_popup_info.content, level_name, data.Name, conf.name, count))
             .AddButton(_popup_info.first,
                 delegate()
                 {
@@ -66,7 +66,7 @@ namespace TribeMaster.Event
             )
             .FinishShow();
 
-            _tribe_info.AppendRecord( string.Format(_popup_info.record, name, data.Name, conf.name, count),  true);
+            _tribe_info.AppendRecord( string.Format(_popup_info.record, level_name, data.Name, conf.name, count),  true);
         }
 
         private void OnClick(int handle, SocialData data, int count)

@@ -78,13 +78,13 @@ namespace TribeMaster.Event
         /// Unlike the fight helper, there is no level check here. The first eligible neighbour
         /// other than the victim whose help roll passes is taken.
         /// </summary>
-        private TribeMaster.Data.SocialData RandomHelper(int id, TribeMaster.Data.SocialData behit_item)
+        private TribeMaster.Data.SocialData RandomHelper(int id, TribeMaster.Data.SocialData behit_data)
         {
             TribeMaster.Conf.SocialHelp help;
             TribeMaster.Conf.ConfManager conf_manager = TribeMaster.Conf.ConfManager.Instance;
             foreach (TribeMaster.Data.SocialData help_item in _tribe_info.SocialInfo.SocialDict.Values)
             {
-                if (help_item == behit_item)
+                if (help_item == behit_data)
                 {
                     continue;
                 }

@@ -34,9 +34,9 @@ namespace TribeMaster.Event
             bool relation_flag = base.OnCheck(info);
             if (!relation_flag)
             {
-                string attack_name = ConfManager.Instance.GetTribeLevel(attack_data.Count).name;
-                string defense_name = ConfManager.Instance.GetTribeLevel(defense_data.Count).name;
-                _tribe_info.AppendRecord(string.Format(_popup_info.record, attack_name, attack_data.Name, defense_name, defense_data.Name),  true);
+                string attack_level_name = ConfManager.Instance.GetTribeLevel(attack_data.Count).name;
+                string defense_level_name = ConfManager.Instance.GetTribeLevel(defense_data.Count).name;
+                _tribe_info.AppendRecord(string.Format(_popup_info.record, attack_level_name, attack_data.Name, defense_level_name, defense_data.Name),  true);
 
                 FightHandle(1, attack_data, defense_data, help_data);
                 return false;
@@ -55,10 +55,10 @@ namespace TribeMaster.Event
             SocialData attack_data = _tribe_info.SocialInfo.GetSocial(attack_id);
             SocialData defense_data = _tribe_info.SocialInfo.GetSocial(defense_id);
             SocialData help_data = _tribe_info.SocialInfo.GetSocial(help_id);
-            string attack_name = ConfManager.Instance.GetTribeLevel(attack_data.Count).name;
-            string defense_name = ConfManager.Instance.GetTribeLevel(defense_data.Count).name;
+            string attack_level_name = ConfManager.Instance.GetTribeLevel(attack_data.Count).name;
+            string defense_level_name = ConfManager.Instance.GetTribeLevel(defense_data.Count).name;
 
-            _popup_control.SetContent(string.Format(_popup_info.content, attack_name, attack_data.Name, defense_name, defense_data.Name))
+            _popup_control.SetContent(string.Format(_popup_info.content, attack_level_name, attack_data.Name, defense_level_name, defense_data.Name))
             .AddButton(_popup_info.first,
                 delegate()
                 {
@@ -73,7 +73,7 @@ namespace TribeMaster.Event
             )
             .FinishShow();
 
-            _tribe_info.AppendRecord(string.Format(_popup_info.record, attack_name, attack_data.Name, defense_name, defense_data.Name),  true);
+            _tribe_info.AppendRecord(string.Format(_popup_info.record, attack_level_name, attack_data.Name, defense_level_name, defense_data.Name),  true);
         }
 
         private void OnClick(int handle, SocialData attack_data, SocialData defense_data, SocialData help_data)

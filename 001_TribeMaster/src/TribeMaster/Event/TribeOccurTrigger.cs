@@ -69,7 +69,7 @@ namespace TribeMaster.Event
             return ConfManager.Instance.OrdealTimes[ordeal_item.index];
         }
 
-        private int RandomRepute(int fortune)
+        private int RandomRepute(int fortune_level)
         {
             RandomTribe1 random = GetRandomTribe1();
             if (random == null)
