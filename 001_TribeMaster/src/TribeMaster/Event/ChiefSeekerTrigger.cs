@@ -29,7 +29,7 @@ namespace TribeMaster.Event
             ConfManager conf = ConfManager.Instance;
             FigureData figure = _tribe_info.FigureInfo.AddFigure(
                 _tribe_info.TimeManager.CurrentYear - random1.age, conf.RandPeopleSex(2),
-                (int)FigureKind.People, random2.field, (float)conf.Random(random3.down_talent, random3.up_talent + 1));
+                (int)FigureKind.People, random2.field, conf.Random(random3.down_talent, random3.up_talent + 1));
 
             EventInfo info = _event_manager.AllocEvent();
             info._name = key;

@@ -94,10 +94,9 @@ namespace TribeMaster.Event
                 return null;
             // A new figure is created, not just picked. Birth year is the current year minus
             // random1.age, and talent falls in down_talent..up_talent.
-            FigureData figure_adv = _tribe_info.FigureInfo.AddFigure(
+            return _tribe_info.FigureInfo.AddFigure(
                 _tribe_info.TimeManager.CurrentYear - random1.age, conf.RandPeopleSex(2),
-                (int)FigureKind.People, random2.field, (float)conf.Random(random3.down_talent, random3.up_talent+1));
-            return figure_adv;
+                (int)FigureKind.People, random2.field, conf.Random(random3.down_talent, random3.up_talent+1));
         }
 
         /// <summary>
@@ -143,7 +142,7 @@ namespace TribeMaster.Event
             int up = conf.GlobalInfos["FightRatioUp"];
             // Percent to fraction. Example: FightRatioDown 30 and FightRatioUp 50 give 0.30 to
             // 0.50.
-            float factor = (float) conf.Random(down, up+1);
+            float factor = conf.Random(down, up+1);
             return factor / 100;
         }
         
@@ -179,8 +178,7 @@ namespace TribeMaster.Event
         {
             int fight_count = _tribe_info.FightCount;
             int total = _tribe_info.TotalCount;
-            FightPack pack = new FightPack(0, total - fight_count, fight_count, _tribe_info.Power.Intv);
-            return pack;
+            return new FightPack(0, total - fight_count, fight_count, _tribe_info.Power.Intv);
         }
         
         protected FightPack PackData(SocialData data)
@@ -195,8 +193,7 @@ namespace TribeMaster.Event
             int gain = (int)(data.Count * ratio);
             if (gain == 0)
                 gain = 1;
-            FightPack pack = new FightPack(data.ID, data.Count - gain, gain, gain);
-            return pack;
+            return new FightPack(data.ID, data.Count - gain, gain, gain);
         }
     }
 }
