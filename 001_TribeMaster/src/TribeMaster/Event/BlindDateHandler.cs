@@ -20,20 +20,20 @@ namespace TribeMaster.Event
         protected override void OnHandle(EventInfo info)
         {
             base.OnHandle(info);
-            ConfManager _instance = ConfManager.Instance;
-            int age = _instance.GlobalInfos["MarryAge"];
+            ConfManager conf_manager = ConfManager.Instance;
+            int age = conf_manager.GlobalInfos["MarryAge"];
             // Members born exactly MarryAge years before the current year form the cohort offered
             // for matchmaking.
             MemberData data = _tribe_info.MemberInfo.GetMember(_tribe_info.TimeManager.CurrentYear - age);
             if(data == null || data.TotalCount == 0){
-                _popup_control.SetContent(string.Format(_popup_info.content, _instance.ShowInfos["BlindNoPart"]))
+                _popup_control.SetContent(string.Format(_popup_info.content, conf_manager.ShowInfos["BlindNoPart"]))
                 .AddButton(_popup_info.first, OnClick)
                 .SetClose(OnClick,5)
                 .FinishShow();
             }else{
                 // Male and female counts of the cohort are filled into the shown text for the
                 // player's choice.
-                string desc = string.Format(_instance.ShowInfos["BlindPart"], data.MaleCount, data.FemaleCount);
+                string desc = string.Format(conf_manager.ShowInfos["BlindPart"], data.MaleCount, data.FemaleCount);
                 _popup_control.SetContent(string.Format(_popup_info.content, desc))
                 .AddButton(_popup_info.second, ()=>{OnSwapInClick(2, data);})
                 .AddButton(_popup_info.third, ()=>{OnSwapDrawClick(3,data);})
@@ -50,35 +50,35 @@ namespace TribeMaster.Event
         /// negative temp effect follows.
         /// </summary>
         private void OnSwapInClick(int handle, MemberData data){
-            EventBack _back = RandomBack(handle);
-            if(_back == null){
+            EventBack back = RandomBack(handle);
+            if(back == null){
                 OnClick();
                 return;
             }
-            HandleBack(_back);
+            HandleBack(back);
             int effect_day = GetEffectDay();
             float effect_num = GetEffectNum(data);
             // The effect lasts for the rest of the year and is signed negative here, while
             // swapping out adds the same size with a positive sign.
-            _tribe_info.TempInfo.AddTemp(_back.effect_field, effect_day, 10012, -effect_num);
+            _tribe_info.TempInfo.AddTemp(back.effect_field, effect_day, 10012, -effect_num);
             // The total is kept before the count changes so the record and notice show the cohort
             // size as it was.
             int temp = data.TotalCount;
             data.UpdCount(data.FemaleCount, data.MaleCount);
             // DoCountChange runs after UpdCount so the tribe totals pick up the new cohort counts.
             _tribe_info.DoCountChange();
-            _tribe_info.AppendRecord(string.Format(_back.record1, _tribe_info.Name.Value, temp), false);
+            _tribe_info.AppendRecord(string.Format(back.record1, _tribe_info.Name.Value, temp), false);
             _notice_control.Show(()=>{OnNoticeClick();});
-            _notice_control.SetContent(string.Format(_back.popup1, temp, effect_day));
+            _notice_control.SetContent(string.Format(back.popup1, temp, effect_day));
         }
         private void OnSwapDrawClick(int handle, MemberData data)
         {
-            EventBack _back = RandomBack(handle);
-            if(_back == null){
+            EventBack back = RandomBack(handle);
+            if(back == null){
                 OnClick();
                 return;
             }
-            HandleBack(_back);
+            HandleBack(back);
             // Drawing evens out the sexes; UpdCount takes deltas, so each passes target minus
             // current.
             if (data.TotalCount % 2 == 0)
@@ -100,28 +100,28 @@ namespace TribeMaster.Event
                     data.UpdCount(temp - data.MaleCount, temp - data.FemaleCount + 1);
                 }
             }
-            _tribe_info.AppendRecord(string.Format(_back.record1, _tribe_info.Name.Value),false);
+            _tribe_info.AppendRecord(string.Format(back.record1, _tribe_info.Name.Value),false);
             OnClick();
         }
         private void OnSwapOutClick(int handle, MemberData data){
-            EventBack _back = RandomBack(handle);
-            if(_back == null){
+            EventBack back = RandomBack(handle);
+            if(back == null){
                 OnClick();
                 return;
             }
-            HandleBack(_back);
+            HandleBack(back);
             int effect_day = GetEffectDay();
             float effect_num = GetEffectNum(data);
-            _tribe_info.TempInfo.AddTemp(_back.effect_field, effect_day, 10012, effect_num);
+            _tribe_info.TempInfo.AddTemp(back.effect_field, effect_day, 10012, effect_num);
             int temp = data.TotalCount;
             // Swapping out removes the whole cohort, and the allocation is then reset because the
             // population it was built on has changed.
             data.UpdCount(-data.MaleCount, -data.FemaleCount);
             _tribe_info.DoCountChange();
             _tribe_info.AllocInfo.ResetAlloc();
-            _tribe_info.AppendRecord(string.Format(_back.record1, _tribe_info.Name.Value, temp), false);
+            _tribe_info.AppendRecord(string.Format(back.record1, _tribe_info.Name.Value, temp), false);
             _notice_control.Show(()=>{OnNoticeClick();});
-            _notice_control.SetContent(string.Format(_back.popup1, temp, effect_day));
+            _notice_control.SetContent(string.Format(back.popup1, temp, effect_day));
         }
         private void OnNoticeClick(){
             _alloc_control.Show(OnClick);

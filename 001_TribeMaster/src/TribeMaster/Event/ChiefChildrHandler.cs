@@ -17,20 +17,20 @@ namespace TribeMaster.Event
         {
             base.OnHandle(info);
             int id = int.Parse(info._args["id"].ToString());
-            ConfManager _instance = ConfManager.Instance;
+            ConfManager conf_manager = ConfManager.Instance;
             FigureData data = _tribe_info.FigureInfo.GetFigure(id);
             FieldItem field = ConfManager.Instance.FieldItems[data.Fieldt];
             string sex = string.Empty;
             // Sex 0 takes the male text and any other value the female text.
             if(data.Sex == 0){
-                sex = _instance.ShowInfos["MaleDesc2"];
+                sex = conf_manager.ShowInfos["MaleDesc2"];
             }else{
-                sex = _instance.ShowInfos["FemaleDesc1"];
+                sex = conf_manager.ShowInfos["FemaleDesc1"];
             }
             // StudyAgeLimit is only shown in the popup text here and has no other effect in this
             // handler.
-            int age_limit = _instance.GlobalInfos["StudyAgeLimit"];
-            string talent = string.Format(_instance.ShowInfos["TalentDesc1"], field.name, (int)data.Fieldv);
+            int age_limit = conf_manager.GlobalInfos["StudyAgeLimit"];
+            string talent = string.Format(conf_manager.ShowInfos["TalentDesc1"], field.name, (int)data.Fieldv);
             _popup_control.SetContent(string.Format(_popup_info.content, sex, data.Name, talent, age_limit))
             .AddButton(_popup_info.first, OnClick)
             .SetClose(OnClick, 5).FinishShow();

@@ -77,8 +77,8 @@ namespace TribeMaster.Event
         protected CustomCondt GetCustom(int custom_id, out CustomFigure figure_conf)
         {
             figure_conf = null;
-            CustomManager _custom_manager = GameControl.Instance.CustomManager;
-            foreach (KeyValuePair<CustomCondt, CustomFigure> pair in _custom_manager.TriggerFigures)
+            CustomManager custom_manager = GameControl.Instance.CustomManager;
+            foreach (KeyValuePair<CustomCondt, CustomFigure> pair in custom_manager.TriggerFigures)
             {
                 if (pair.Key.ID == custom_id)
                 {

@@ -14,23 +14,23 @@ namespace TribeMaster.Event
         protected override void OnHandle(EventInfo info)
         {
             base.OnHandle(info);
-            ConfManager _instance = ConfManager.Instance;
+            ConfManager conf_manager = ConfManager.Instance;
             int id = int.Parse(info._args["id"].ToString());
             int custom_id = int.Parse(info._args["custom_id"].ToString());
             SocialData data = _tribe_info.SocialInfo.GetSocial(id);
             // The custom id is looked up among the tribes that triggered; a missing id returns
             // null and conf.Desc then throws.
             CustomCondt conf = GetCustom(custom_id);
-            _popup_control.SetContent(string.Format(conf.Desc, data.Name, data.Count, _instance.GetTribeRepute(data.Repute).name))
+            _popup_control.SetContent(string.Format(conf.Desc, data.Name, data.Count, conf_manager.GetTribeRepute(data.Repute).name))
                 .AddButton(_popup_info.first, OnClick)
                 .FinishShow();
             _tribe_info.AppendRecord(string.Format(_popup_info.record, data.Name, _tribe_info.Name.Value), true);
         }
         protected CustomCondt GetCustom(int custom_id)
         {
-            CustomManager _custom_manager = GameControl.Instance.CustomManager;
+            CustomManager custom_manager = GameControl.Instance.CustomManager;
             // This is a linear scan over the keys, so the first entry with a matching ID wins.
-            foreach (CustomCondt condt in _custom_manager.TriggerTribes.Keys)
+            foreach (CustomCondt condt in custom_manager.TriggerTribes.Keys)
             {
                 if (condt.ID == custom_id)
                 {
