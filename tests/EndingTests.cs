@@ -120,7 +120,7 @@ public class EndingTests
 
         Resume(19, 4);
         OrdealItem next = stage.TribeInfo.OrdealInfo.GetWarnOrdeal();
-        Assert.Equal(4, next.ending_type);
+        Assert.Equal((int)EndingType.Alien, next.ending_type);
         Assert.Equal(next.name, stage.NoticeControl.TitleText.text);
     }
 
@@ -169,8 +169,8 @@ public class EndingTests
             Engine.Advance(1);
         string told = stage.StoryControl.ContentText.text;
         Assert.StartsWith(string.Format(Conf.EndingFloods[1][0].talk, "Elk"), told);
-        Assert.Contains(string.Format(Conf.EndingFloods[2][0].talk, tribe.FigureInfo.GetFigures(1)[0].Name), told);
-        Assert.All(tribe.FigureInfo.GetFigures(5), f => Assert.Contains(string.Format(Conf.EndingFloods[3][0].talk, f.Name), told));
+        Assert.Contains(string.Format(Conf.EndingFloods[2][0].talk, tribe.FigureInfo.GetFigures((int)FigureKind.Chief)[0].Name), told);
+        Assert.All(tribe.FigureInfo.GetFigures((int)FigureKind.People), f => Assert.Contains(string.Format(Conf.EndingFloods[3][0].talk, f.Name), told));
         Assert.EndsWith(last, told);
 
         // The first legend asks only for people: this tribe reaches it.
@@ -180,7 +180,7 @@ public class EndingTests
             stage.FinishControl.ContentText.text);
         stage.FinishControl.OnFinishClick();
         EndingManager ending = EndingManager.Instance;
-        Assert.Equal(Conf.EndingItems[3].desc + "\n" + string.Format(Conf.ShowInfos["LegendDesc"], legend.name), ending.DescText.text);
+        Assert.Equal(Conf.EndingItems[(int)EndingType.Flood].desc + "\n" + string.Format(Conf.ShowInfos["LegendDesc"], legend.name), ending.DescText.text);
         Assert.True(ending.BtnPanel1.activeSelf);
         Assert.False(ending.BtnPanel2.activeSelf);
 
@@ -215,7 +215,7 @@ public class EndingTests
         EndingManager.Instance.OnDoSaveClick();
         OnfileControl files = EndingManager.Instance.OnfileControl;
         Click(Row(files.ListControl, 0).Find("Button3"));
-        Assert.Equal("Elk" + Conf.ModeItems[1].save, Row(files.ListControl, 0).Find("Text1").GetComponent<Text>().text);
+        Assert.Equal("Elk" + Conf.ModeItems[(int)GameMode.Story].save, Row(files.ListControl, 0).Find("Text1").GetComponent<Text>().text);
         Assert.Null(GameControl.Instance.DataManager.LoadGame());
 
         Click(Row(files.ListControl, 1).Find("Button3"));

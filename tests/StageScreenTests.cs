@@ -198,7 +198,7 @@ public class StageScreenTests
         Assert.False(stage.TechControl.EmptyText.gameObject.activeSelf);
 
         // The chief studies the next skill of his field: days left are the points missing over the daily speed.
-        FigureData chief = tribe.FigureInfo.FigureDict.Values.First(f => f.Type == 1);
+        FigureData chief = tribe.FigureInfo.FigureDict.Values.First(f => f.Type == (int)FigureKind.Chief);
         FigureInfo figures = tribe.FigureInfo;
         FieldTech next = figures.GetStudyTech(chief.Fieldt);
         float speed = figures.GetStudySpeed(chief.Fieldt), point = figures.GetStudyPoint(chief.Fieldt);
