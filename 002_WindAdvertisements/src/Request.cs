@@ -22,10 +22,10 @@ namespace Wind.Advertisements {
             needReward = true;
         }
 
-        public Request(string placementId, string userId,bool needWard) {
+        public Request(string placementId, string userId,bool needReward) {
             PlacementId = placementId;
             UserId = userId;
-            needReward = needWard;
+            this.needReward = needReward;
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Wind.Advertisements {
         /// <summary>
         /// Holds the last built instance; each Builder call on Android replaces it.
         /// </summary>
-        private static WindRewardVideoAdvertisement advertisment;
+        private static WindRewardVideoAdvertisement advertisement;
 
         public abstract void SetAdServerDidSuccessListener(OnAdServerDidSuccess_Delegate callback);
 
@@ -53,11 +53,11 @@ namespace Wind.Advertisements {
             switch (UnityEngine.Application.platform) {
                 case UnityEngine.RuntimePlatform.Android:
                     UnityEngine.Debug.Log("dll -- new Wind.Advertisements.Android.RewardVideoAd();");
-                    advertisment = new Wind.Advertisements.Android.RewardVideoAd(req);
+                    advertisement = new Wind.Advertisements.Android.RewardVideoAd(req);
                     break;
             }
 
-            return advertisment;
+            return advertisement;
         }
     }
 }

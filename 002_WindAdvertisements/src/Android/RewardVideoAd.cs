@@ -41,8 +41,8 @@ namespace Wind.Advertisements.Android {
             // Checking readiness first lets a not-ready ad report through the play-failed callback
             // instead of calling show.
             if (Ready()) {
-                var mActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-                getWindRewardedVideoAd().Call<bool>("show", mActivity, mJavaRequest);
+                var activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+                getWindRewardedVideoAd().Call<bool>("show", activity, mJavaRequest);
             } else {
                 string errorMsg = "激励视频未准备好";
                 // Code 610003 is what this layer reports for an ad that is not ready. It does not
