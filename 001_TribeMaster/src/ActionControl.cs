@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 
 using System.Text;
 using System.Collections.Generic;
